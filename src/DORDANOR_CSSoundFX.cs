@@ -1,0 +1,28 @@
+using UnityEngine;
+
+[USequencerEvent("FigCutscene/Play SFX")]
+public class DORDANOR_CSSoundFX : USEventBase
+{
+	public string fxName;
+	
+	public Transform targetPosition;
+	
+	public override void FireEvent()
+	{
+		// Plays at the event's object unless a target position is given.
+		if (targetPosition == null)
+			SoundManager.instance.PlaySFX(fxName, AffectedObject.transform.position);
+		else
+			SoundManager.instance.PlaySFX(fxName, targetPosition.position);
+	}
+
+	public override void ProcessEvent(float deltaTime)
+	{
+	}
+
+	public override void EndEvent()
+	{
+	}
+	
+	
+}

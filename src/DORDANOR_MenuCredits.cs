@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class DORDANOR_MenuCredits : FigMenu
+{
+
+	public GameObject additionArt;
+	public Transform backArrow;
+
+	void Start()
+	{
+		if(FigPlatformManager.instance.isTV)
+		{
+			backArrow.localPosition = new Vector3(48, -48, backArrow.localPosition.z);
+		}
+
+		additionArt.SetActive(false);
+	}
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component; Start and Update do nothing, so attaching it has no runtime effect.
+/// </summary>
+public class FigTest : MonoBehaviour
+{
+    // Use this for initialization
+    void Start ()
+    {
+    }
+    
+    // Update is called once per frame
+    void Update ()
+    {
+       
+    }
+}
