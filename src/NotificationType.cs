@@ -1,0 +1,8 @@
+/// <summary>
+/// What FigMenuNotification announces.
+/// </summary>
+public enum NotificationType
+{
+	Highscore,
+	Achievement
+}

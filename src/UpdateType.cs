@@ -1,0 +1,7 @@
+/// <summary>
+/// When FigGame pumps a registered FigPumpObject.
+/// </summary>
+public enum UpdateType
+{
+	Update
+}
