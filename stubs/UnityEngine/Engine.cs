@@ -22,7 +22,7 @@ namespace UnityEngine
 		static List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
 		static List<Component> pendingAwake;
 		static Dictionary<Type, Dictionary<string, MethodInfo>> methodCache = new Dictionary<Type, Dictionary<string, MethodInfo>>();
-		static HashSet<long> overlaps = new HashSet<long>();
+		static List<Action> later = new List<Action>();
 
 		/// <summary>Builders for Application.LoadLevel, by scene name; the start registers them.</summary>
 		public static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
@@ -34,7 +34,7 @@ namespace UnityEngine
 		/// <summary>Forgets every object and timer: a fresh player, for the next test.</summary>
 		public static void Reset()
 		{
-			objects.Clear(); invokes.Clear(); coroutines.Clear(); destroyQueue.Clear(); overlaps.Clear();
+			objects.Clear(); invokes.Clear(); coroutines.Clear(); destroyQueue.Clear(); later.Clear(); Physics.Reset();
 			pendingAwake = null; pendingLevel = null; errorCount = 0;
 			Time.Reset(); Input.Reset(); Application.Reset(); Debug.history.Clear();
 		}
@@ -210,9 +210,15 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>Runs inAction at the start of the next frame, as a native plugin's message arrives.</summary>
+		public static void RunLater(Action inAction) { later.Add(inAction); }
+
 		/// <summary>One frame at 30 per second of game time.</summary>
 		public static void Step()
 		{
+			Action[] due = later.ToArray();
+			later.Clear();
+			foreach (Action a in due) a();
 			Input.BeginFrame();
 			Time.Advance(frameTime);
 			foreach (Behaviour b in Live()) Send(b, "FixedUpdate");

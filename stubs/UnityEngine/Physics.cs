@@ -64,6 +64,7 @@ namespace UnityEngine
 	{
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 		static HashSet<long> touching = new HashSet<long>();
+		internal static void Reset() { touching.Clear(); }
 
 		static List<Collider> Live()
 		{
