@@ -44,7 +44,7 @@ public class DORDANOR_MenuMoreGames : FigMenu {
 					
 					Application.OpenURL("http://www.amazon.com/gp/mas/dl/android?p=com.torsavia.megaworm");
 					
-				} else if(FigSync.instance.billingService == FigBillingService.GooglePlay) {
+				} else if(FigSync.instance.billingService == FigBillingService.Google) {
 					
 					Application.OpenURL("https://play.google.com/store/apps/details?id=com.torsavia.megaworm");
 					
@@ -56,7 +56,7 @@ public class DORDANOR_MenuMoreGames : FigMenu {
 				
 					Application.OpenURL("http://www.amazon.com/gp/mas/dl/android?p=com.torsavia.smwxmas2");
 				
-				} else if(FigSync.instance.billingService == FigBillingService.GooglePlay) {
+				} else if(FigSync.instance.billingService == FigBillingService.Google) {
 				
 					Application.OpenURL("https://play.google.com/store/apps/details?id=com.torsavia.smwxmas2");
 				
@@ -75,7 +75,7 @@ public class DORDANOR_MenuMoreGames : FigMenu {
 				
 				Application.OpenURL("http://www.amazon.com/gp/mas/dl/android?p=com.torsavia.recessriot");
 				
-			} else if(FigSync.instance.billingService == FigBillingService.GooglePlay) {
+			} else if(FigSync.instance.billingService == FigBillingService.Google) {
 				
 				Application.OpenURL("https://play.google.com/store/apps/details?id=com.torsavia.recessriot");
 				

@@ -346,7 +346,7 @@ public class FigSave : MonoBehaviour {
     /// <summary>
     /// Returns the stored array itself, so changing it changes what later loads return.
     /// </summary>
-    public bool[] LoadBoolArray(string inKey, bool[] inDefault) 
+    public bool[] LoadBoolArray(string inKey, bool[] inDefault = null) 
     {
         if (loadDict.ContainsKey(inKey))
         {
@@ -394,7 +394,7 @@ public class FigSave : MonoBehaviour {
 		return inDefault;
     }
 
-    public string[] LoadStringArray(string inKey, string[] inDefault) 
+    public string[] LoadStringArray(string inKey, string[] inDefault = null) 
     {
         if (loadDict.ContainsKey(inKey))
         {
@@ -443,7 +443,7 @@ public class FigSave : MonoBehaviour {
 		return inDefault;
     }
 
-    public float[] LoadFloatArray(string inKey, float[] inDefault) 
+    public float[] LoadFloatArray(string inKey, float[] inDefault = null) 
     {
         if (loadDict.ContainsKey(inKey))
         {
@@ -488,7 +488,7 @@ public class FigSave : MonoBehaviour {
 		return inDefault;
     }
 
-    public int[] LoadIntArray(string inKey, int[] inDefault) 
+    public int[] LoadIntArray(string inKey, int[] inDefault = null) 
     {
         if (loadDict.ContainsKey(inKey))
         {
@@ -533,7 +533,7 @@ public class FigSave : MonoBehaviour {
 		return inDefault;
     }
 
-    public long[] LoadLongArray(string inKey, long[] inDefault) 
+    public long[] LoadLongArray(string inKey, long[] inDefault = null) 
     {
         if (loadDict.ContainsKey(inKey))
         {
@@ -578,7 +578,7 @@ public class FigSave : MonoBehaviour {
 		return inDefault;
     }
 
-    public Color[] LoadColorArray(string inKey, Color[] inDefault) 
+    public Color[] LoadColorArray(string inKey, Color[] inDefault = null) 
     {
         if (loadDict.ContainsKey(inKey))
         {

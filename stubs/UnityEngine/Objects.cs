@@ -51,7 +51,10 @@ namespace UnityEngine
 				foreach (Component c in go.components)
 					if (type.IsInstanceOfType(c)) found.Add(c);
 			}
-			return found.ToArray();
+			// Like Unity, the array's element type is the requested type, so callers may cast it.
+			Array typed = Array.CreateInstance(type, found.Count);
+			for (int i = 0; i < found.Count; ++i) typed.SetValue(found[i], i);
+			return (Object[])typed;
 		}
 	}
 
@@ -69,6 +72,7 @@ namespace UnityEngine
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return go.GetComponent(type); }
+		public T[] GetComponents<T>() where T : Component { return go.GetComponents<T>(); }
 		public void SendMessage(string methodName) { go.SendMessage(methodName); }
 	}
 
@@ -137,6 +141,12 @@ namespace UnityEngine
 			foreach (Component c in components)
 				if (type.IsInstanceOfType(c)) return c;
 			return null;
+		}
+		public T[] GetComponents<T>() where T : Component
+		{
+			List<T> found = new List<T>();
+			foreach (Component c in components) if (c is T) found.Add((T)c);
+			return found.ToArray();
 		}
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(Type componentType)

@@ -1,0 +1,7 @@
+/// <summary>
+/// An entry of a FigEditableList, known by its name.
+/// </summary>
+[System.Serializable]
+public class FigEditableListItem {
+	public string name = string.Empty;
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The kind of a registered query.
+/// </summary>
+public enum FigStateQueryType {
+	Query
+}
