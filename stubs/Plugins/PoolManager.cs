@@ -1,71 +1,72 @@
 // Stand-in for the PoolManager plugin: named pools that reuse despawned copies of a prefab.
-// Declared in the global namespace, as the scripts call it unqualified; the namespace
-// PathologicalGames exists for the one script that names it. Not the plugin; see README.
+// PoolManager is declared in the global namespace, as the scripts call it unqualified; its pools
+// live in PathologicalGames, which one script names. Not the plugin; see README.
 using System.Collections.Generic;
 using UnityEngine;
 
-namespace PathologicalGames { }
-
 public class PoolManager
 {
-	public static readonly SpawnPoolsDict Pools = new SpawnPoolsDict();
+	public static readonly PathologicalGames.SpawnPoolsDict Pools = new PathologicalGames.SpawnPoolsDict();
 }
 
-public class SpawnPoolsDict
+namespace PathologicalGames
 {
-	Dictionary<string, SpawnPool> pools = new Dictionary<string, SpawnPool>();
-
-	/// <summary>A pool exists once named; a scene load clears it with its objects.</summary>
-	public SpawnPool this[string key]
+	public class SpawnPoolsDict
 	{
-		get
+		Dictionary<string, SpawnPool> pools = new Dictionary<string, SpawnPool>();
+
+		/// <summary>A pool exists once named; a scene load clears it with its objects.</summary>
+		public SpawnPool this[string key]
 		{
-			SpawnPool p;
-			if (!pools.TryGetValue(key, out p) || p == null)
+			get
 			{
-				p = new GameObject(key + "Pool").AddComponent<SpawnPool>();
-				p.poolName = key;
-				pools[key] = p;
+				SpawnPool p;
+				if (!pools.TryGetValue(key, out p) || p == null)
+				{
+					p = new GameObject(key + "Pool").AddComponent<SpawnPool>();
+					p.poolName = key;
+					pools[key] = p;
+				}
+				return p;
 			}
-			return p;
 		}
 	}
-}
 
-public class SpawnPool : MonoBehaviour
-{
-	public string poolName;
-	Dictionary<Transform, Transform> prefabOf = new Dictionary<Transform, Transform>();
-	List<Transform> despawned = new List<Transform>();
-	public List<Transform> spawned = new List<Transform>();
-
-	public Transform Spawn(Transform prefab) { return Spawn(prefab, prefab.position, prefab.rotation); }
-
-	public Transform Spawn(Transform prefab, Vector3 pos, Quaternion rot)
+	public class SpawnPool : MonoBehaviour
 	{
-		despawned.RemoveAll(t => t == null);
-		Transform inst = despawned.Find(t => prefabOf[t] == prefab);
-		if (inst != null) despawned.Remove(inst);
-		else
+		public string poolName;
+		Dictionary<Transform, Transform> prefabOf = new Dictionary<Transform, Transform>();
+		List<Transform> despawned = new List<Transform>();
+		public List<Transform> spawned = new List<Transform>();
+
+		public Transform Spawn(Transform prefab) { return Spawn(prefab, prefab.position, prefab.rotation); }
+
+		public Transform Spawn(Transform prefab, Vector3 pos, Quaternion rot)
 		{
-			inst = (Transform)Instantiate(prefab);
-			inst.gameObject.SetActive(false);
-			inst.parent = transform;
-			prefabOf[inst] = prefab;
+			despawned.RemoveAll(t => t == null);
+			Transform inst = despawned.Find(t => prefabOf[t] == prefab);
+			if (inst != null) despawned.Remove(inst);
+			else
+			{
+				inst = (Transform)Instantiate(prefab);
+				inst.gameObject.SetActive(false);
+				inst.parent = transform;
+				prefabOf[inst] = prefab;
+			}
+			inst.position = pos;
+			inst.rotation = rot;
+			spawned.Add(inst);
+			inst.gameObject.SetActive(true);
+			inst.gameObject.SendMessage("OnSpawned");
+			return inst;
 		}
-		inst.position = pos;
-		inst.rotation = rot;
-		spawned.Add(inst);
-		inst.gameObject.SetActive(true);
-		inst.gameObject.SendMessage("OnSpawned");
-		return inst;
-	}
 
-	public void Despawn(Transform instance)
-	{
-		if (!spawned.Remove(instance)) return;
-		instance.gameObject.SendMessage("OnDespawned");
-		instance.gameObject.SetActive(false);
-		despawned.Add(instance);
+		public void Despawn(Transform instance)
+		{
+			if (!spawned.Remove(instance)) return;
+			instance.gameObject.SendMessage("OnDespawned");
+			instance.gameObject.SetActive(false);
+			despawned.Add(instance);
+		}
 	}
 }

@@ -2,6 +2,7 @@
 // names; nothing calls it. Not the original; see README.
 using UnityEngine;
 
-namespace FirstN64 { }
-
-public class RigidBodyFollow : MonoBehaviour { }
+namespace FirstN64
+{
+	public class RigidBodyFollow : MonoBehaviour { }
+}
