@@ -43,7 +43,12 @@ public class FigButton : FigTouchable {
 		if(target != null) target.ButtonPress(gameID, this);
 	}
 
+	/// <summary>
+	/// Clears isDown first: a release that hides the button's menu unregisters the button, which
+	/// would otherwise release it a second time.
+	/// </summary>
 	public override void TouchRelease() {
+		isDown = false;
 		if(!buttonEnabled) return;
 		FigInputResponder target = Target();
 		if(target != null) target.ButtonRelease(gameID, this);

@@ -79,6 +79,29 @@ namespace UnityEngine
 		}
 
 		// ---- creation and activation ----
+		/// <summary>
+		/// Like Unity's serializer for objects of a scene: serialized strings, arrays, lists and
+		/// serializable classes that are null become empty.
+		/// </summary>
+		internal static void InitSerialized(object o, int depth)
+		{
+			for (Type t = o.GetType(); t != null && t.Assembly != typeof(Engine).Assembly; t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (!Serialized(f, false) || f.GetValue(o) != null || typeof(Object).IsAssignableFrom(f.FieldType)) continue;
+					Type ft = f.FieldType;
+					if (ft == typeof(string)) f.SetValue(o, "");
+					else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
+					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(o, Activator.CreateInstance(ft));
+					else if (depth < 7 && ft.IsClass && !ft.IsAbstract && ft.IsDefined(typeof(SerializableAttribute), false) && ft.GetConstructor(Type.EmptyTypes) != null)
+					{
+						object v = Activator.CreateInstance(ft);
+						InitSerialized(v, depth + 1);
+						f.SetValue(o, v);
+					}
+				}
+		}
+
 		internal static void Created(Component c)
 		{
 			if (pendingAwake != null) { pendingAwake.Add(c); return; }
@@ -223,11 +246,9 @@ namespace UnityEngine
 			Time.Advance(frameTime);
 			foreach (Behaviour b in Live()) Send(b, "FixedUpdate");
 			Physics.Simulate(Time.deltaTime);
+			RunStarts();
 			foreach (Behaviour b in Live())
-			{
-				if (!b.started) { b.started = true; if (b is MonoBehaviour) Send(b, "Start"); }
-				if (!b.destroyed && b.enabled && b.gameObject.activeInHierarchy && b is MonoBehaviour) Send(b, "Update");
-			}
+				if (b.started && b is MonoBehaviour) Send(b, "Update");
 			foreach (Behaviour b in Live()) if (b is Animation) ((Animation)b).Tick(Time.deltaTime);
 			foreach (Invocation i in invokes.ToArray())
 			{
@@ -249,6 +270,21 @@ namespace UnityEngine
 				DestroyImmediate(d.Key);
 			}
 			if (pendingLevel != null) LoadNow();
+		}
+
+		/// <summary>Start for every live script that has not started, before any Update, including those a Start switches on.</summary>
+		static void RunStarts()
+		{
+			for (bool again = true; again; )
+			{
+				again = false;
+				foreach (Behaviour b in Live())
+				{
+					if (b.started) continue;
+					b.started = again = true;
+					if (b is MonoBehaviour) Send(b, "Start");
+				}
+			}
 		}
 
 		/// <summary>Sends an application message (OnApplicationPause, ...) to every live script.</summary>

@@ -154,6 +154,7 @@ namespace UnityEngine
 			foreach (RequireComponent r in componentType.GetCustomAttributes(typeof(RequireComponent), true))
 				if (GetComponent(r.type) == null) AddComponent(r.type);
 			Component c = (Component)Activator.CreateInstance(componentType, true);
+			Engine.InitSerialized(c, 0);
 			c.go = this;
 			components.Add(c);
 			Engine.Created(c);
