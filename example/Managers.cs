@@ -1,5 +1,5 @@
 // The start's objects that every scene rests on and that Unity keeps across scene loads: the game,
-// input, sound, save files, game services, ads and the application handler. Built once.
+// input, sound, save files, game services and ads. Built once.
 using UnityEngine;
 
 public static class Managers
@@ -65,7 +65,6 @@ public static class Managers
 			max.name = "BgObjectMax";
 			quality.qualityValues[i].AddVar(max);
 		}
-		Kit.Add<DORDANOR_MenuApplicationHandler>("MenuApplicationHandler", t);
 	}
 
 	static FigSyncLeaderboardItem Board(string inName, string inDescription)

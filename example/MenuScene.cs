@@ -212,5 +212,10 @@ public static class MenuScene
 		gp.highlightButtons = new[] { Kit.Row(signIn), Kit.Row(gpBoard, gpAch), Kit.Row(gpBack) };
 
 		Kit.Add<DORDANOR_MenuStart>("MenuStart", null).mainMenu = main;
+
+		// One application handler per scene: the kept one of the game gives way to this scene's.
+		foreach (Object handler in Object.FindObjectsOfType(typeof(DORDANOR_ApplicationHandler))) Object.Destroy(((Component)handler).gameObject);
+		if (Object.FindObjectOfType(typeof(DORDANOR_MenuApplicationHandler)) == null)
+			Kit.Add<DORDANOR_MenuApplicationHandler>("MenuApplicationHandler", null);
 	}
 }

@@ -1,12 +1,13 @@
 using UnityEngine;
 
 /// <summary>
-/// One level of a progression: what spawns, and whether it is the boss or a timed bonus level
-/// (bonusTime in frames at 30 a second).
+/// One level of a progression: what spawns, how many humans the worm eats to grow, and whether it
+/// is the boss or a timed bonus level (bonusTime in frames at 30 a second).
 /// </summary>
 [System.Serializable]
 public class DORDANOR_SpawnerLevel
 {
+	public int humansBeforeGrow = 10;
 	public bool bossMode;
 	public bool bonusMode;
 	public float bonusTime = 1800;
@@ -25,9 +26,9 @@ public class DORDANOR_SpawnerProgression
 
 /// <summary>
 /// Runs the progression that DORDANOR_DataManager names, from the saved level: spawns its objects
-/// under critterGroup and bulletGroup, tells the HUD the level's count mode, counts down the bonus
-/// and time attack timer (in frames; at zero the run ends), starts the boss on the boss level and
-/// shows the sales screen past the end of the demo. The worm's growth moves it to the next level.
+/// under critterGroup and bulletGroup, sets how many humans the worm eats to grow, tells the HUD the
+/// level's count mode, counts down the bonus and time attack timer (in frames; at zero the run
+/// ends), starts the boss on the boss level and shows the sales screen past the end of the demo. The worm's growth moves it to the next level.
 /// </summary>
 public class DORDANOR_Spawner : MonoBehaviour
 {
@@ -92,7 +93,9 @@ public class DORDANOR_Spawner : MonoBehaviour
 			timeUp = false;
 		}
 
+		DORDANOR_Player.instance.humansBeforeGrow = level.humansBeforeGrow;
 		DORDANOR_HUDManager.instance.SetCountMode();
+		DORDANOR_HUDManager.instance.UpdateHumanCount();
 		if (cBossMode)
 		{
 			DORDANOR_CutsceneControl.instance.StartBossIntro();

@@ -70,7 +70,11 @@ namespace UnityEngine
 		{
 			List<Collider> list = new List<Collider>();
 			foreach (Object o in Object.FindObjectsOfType(typeof(Collider)))
-				if (((Collider)o).enabled) list.Add((Collider)o);
+			{
+				Collider c = (Collider)o;
+				// A box shrunk to nothing touches nothing.
+				if (c.enabled && (c.bounds.size.x > 0 || c.bounds.size.y > 0)) list.Add(c);
+			}
 			return list;
 		}
 
