@@ -54,6 +54,7 @@ public static partial class GameScene
 		p.freezeBeam.spriteSplash = Part("Splash", beamSprite.transform);
 		p.freezeBeam.spriteFire = Part("Fire", beamSprite.transform);
 		Trigger(beamSprite.gameObject, 20, 200, "WojiraFreeze");
+		beamSprite.gameObject.AddComponent<Rigidbody>().isKinematic = true;
 		beamSprite.gameObject.SetActive(false);
 
 		p.empSpriteGroup = Prefab("EMPBlast").transform;
@@ -69,6 +70,7 @@ public static partial class GameScene
 		GameObject s = Prefab(inName);
 		Kit.SetAnims(s.AddComponent<FigSprite>(), "Idle");
 		Trigger(s, 12, 12, inIce ? "WojiraIce" : "WojiraSpit1");
+		s.AddComponent<Rigidbody>().isKinematic = true;
 		if (inIce) s.AddComponent<DORDANOR_Projectile_IceSpike>();
 		else s.AddComponent<DORDANOR_Projectile_Spit>();
 		return s;

@@ -31,9 +31,14 @@ namespace UnityEngine
 		public static bool rethrow = true;
 		public static int errorCount;
 
-		/// <summary>Forgets every object and timer: a fresh player, for the next test.</summary>
+		/// <summary>Destroys every object and forgets every timer: a fresh player, for the next run or test.</summary>
 		public static void Reset()
 		{
+			bool wasRethrow = rethrow;
+			rethrow = false;
+			foreach (GameObject go in objects.ToArray())
+				if (!go.destroyed && go.transform.parent == null) DestroyImmediate(go);
+			rethrow = wasRethrow;
 			objects.Clear(); invokes.Clear(); coroutines.Clear(); destroyQueue.Clear(); later.Clear(); Physics.Reset();
 			pendingAwake = null; pendingLevel = null; errorCount = 0;
 			Time.Reset(); Input.Reset(); Application.Reset(); Debug.history.Clear();

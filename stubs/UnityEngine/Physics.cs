@@ -9,6 +9,16 @@ namespace UnityEngine
 	{
 		public bool isTrigger;
 		public bool enabled = true;
+		/// <summary>The rigidbody on this object or the nearest parent.</summary>
+		public Rigidbody attachedRigidbody
+		{
+			get
+			{
+				for (Transform t = transform; t != null; t = t.parent)
+					if (t.GetComponent<Rigidbody>() != null) return t.GetComponent<Rigidbody>();
+				return null;
+			}
+		}
 		/// <summary>The collider's box in world space.</summary>
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 	}
@@ -84,7 +94,10 @@ namespace UnityEngine
 			return x < y ? (x << 32) | (uint)y : (y << 32) | (uint)x;
 		}
 
-		/// <summary>Moves rigidbodies, then sends OnTriggerEnter to both sides of each new overlap.</summary>
+		/// <summary>
+		/// Moves rigidbodies, then sends OnTriggerEnter to both sides of each new overlap of a trigger,
+		/// where one side has a rigidbody (as Unity asks).
+		/// </summary>
 		internal static void Simulate(float dt)
 		{
 			foreach (Object o in Object.FindObjectsOfType(typeof(Rigidbody)))
@@ -101,6 +114,7 @@ namespace UnityEngine
 				{
 					Collider a = all[i], b = all[j];
 					if (a.gameObject == b.gameObject || !(a.isTrigger || b.isTrigger) || !a.bounds.Intersects(b.bounds)) continue;
+					if (a.attachedRigidbody == null && b.attachedRigidbody == null) continue;
 					long k = Key(a, b);
 					now.Add(k);
 					if (touching.Contains(k)) continue;
