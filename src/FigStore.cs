@@ -291,6 +291,7 @@ public class FigStore : FigSave
             // currentMenu must already be set, normally by ShowPurchaseMenu.
             instance.currentMenu.Hide();
             menuFailed.Show();
+            StartCoroutine(StayOnFailedPurchaseScreen());
         }
     }
     
@@ -335,6 +336,7 @@ public class FigStore : FigSave
         // Input stays paused until pauseInput is set back to false. In this class only the two
         // StayOn coroutines do that, after their 2-second wait.
         FigInputManager.instance.pauseInput = true;
+        StartCoroutine(StayOnSuccessfulPurchaseScreen());
     }
     
     //------------------------------------------------------------------------------

@@ -15,6 +15,7 @@ public abstract class TestBase : IDisposable
 	protected TestBase()
 	{
 		Engine.Reset();
+		FigGame.paused = false;
 		Engine.rethrow = true;
 		dataDir = Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(dataDir);
@@ -28,4 +29,33 @@ public abstract class TestBase : IDisposable
 	}
 
 	protected static void Frames(int n) { for (int i = 0; i < n; ++i) Engine.Step(); }
+
+	/// <summary>Starts the game as the start does: the menu scene, with the save folder of this test.</summary>
+	protected static void StartGame()
+	{
+		Program.Start();
+		Engine.rethrow = true;
+	}
+
+	/// <summary>Runs start commands; fails on one the start cannot run.</summary>
+	protected static void Do(params string[] inLines)
+	{
+		foreach (string line in inLines)
+		{
+			string result = Program.Run(line);
+			Assert.True(result == null, line + ": " + result);
+		}
+	}
+
+	protected static string Screen() { return Program.Run("screen"); }
+
+	protected static bool Logged(string inText) { return Debug.history.Exists(l => l.Contains(inText)); }
+
+	/// <summary>Changes the saved data through the data manager and restarts the game on it.</summary>
+	protected static void Restart(System.Action<DORDANOR_DataManager> inChange)
+	{
+		inChange(DORDANOR_DataManager.instance);
+		DORDANOR_DataManager.instance.Save();
+		StartGame();
+	}
 }
