@@ -1,0 +1,225 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>G1-G10: the game scene through the start.</summary>
+public class GameTests : TestBase
+{
+	static DORDANOR_Player Worm { get { return DORDANOR_Player.instance; } }
+
+	/// <summary>From the menu into a mode, past the intro, the egg hatched.</summary>
+	static void Play(string inMode = "Option_TimeAttack")
+	{
+		StartGame();
+		Do("tap Menu_Mode", "tap " + inMode, "frames 3");
+		if (Program.FindButton("Skip") != null) Do("tap Skip", "tap Skip");
+		Do("frames 2", "tap A", "tap A", "tap A", "tap A", "frames 2");
+	}
+
+	static DORDANOR_ActorBase Critter(Vector3 inAt)
+	{
+		DORDANOR_SpawnerObject so = DORDANOR_Spawner.instance.progressions[0].levels[0].spawnerObjects[0];
+		Transform t = PoolManager.Pools["Critters"].Spawn(so.prefab.transform, inAt, Quaternion.identity);
+		t.parent = DORDANOR_Spawner.instance.critterGroup;
+		return t.GetComponent<DORDANOR_ActorBase>();
+	}
+
+	[Fact]
+	public void G1_TheIntroPlaysItsEventsAndSkipGoesTextShootEgg()
+	{
+		StartGame();
+		Do("tap Menu_Mode", "tap Option_Adventure", "frames 100");
+		string screen = Screen();
+		Assert.Contains("Story: Year 2013", screen);
+		Assert.Contains("camera: target Hick1", screen);
+		Assert.Contains("Bubble/Text: Something is under the ground!", screen);
+		Assert.True(Logged("Audio: play BGM - Retry"));
+		Do("tap Skip");
+		Assert.True(DORDANOR_CutsceneControl.instance.csClassicIntroShootSequence.IsPlaying);
+		Do("tap Skip", "frames 1");
+		Assert.Contains("camera: target Egg", Screen());
+		Assert.Null(Program.FindButton("Skip"));
+	}
+
+	[Fact]
+	public void G1_TimeAttackShowsTheEggAtOnce()
+	{
+		StartGame();
+		Do("tap Menu_Mode", "tap Option_TimeAttack", "frames 3");
+		Assert.Contains("camera: target Egg", Screen());
+		Assert.Contains("AButton/Label: Crack Egg", Screen());
+	}
+
+	[Fact]
+	public void G2_FourPressesHatchTheWorm()
+	{
+		StartGame();
+		Do("tap Menu_Mode", "tap Option_TimeAttack", "frames 3", "tap A", "tap A", "tap A");
+		Assert.Null(DORDANOR_Player.instance);
+		FigSprite egg = GameObject.Find("Egg").GetComponent<FigSprite>();
+		Assert.Equal("Break3", egg.cAnimSet.animationList.list.Find(a => a.uniqueID == egg.cAnimUID).name);
+		Do("tap A", "frames 2");
+		Assert.NotNull(Worm);
+		Assert.True(DORDANOR_Spawner.instance.gameObject.activeSelf);
+		Assert.Same(Worm, DORDANOR_HUDManager.instance.mobileButtonA.targetResponder);
+		Assert.Contains("camera: target Wojira", Screen());
+		Assert.Contains("GameplayHUD/Score: 0", Screen());
+	}
+
+	[Fact]
+	public void G3_TheWormDivesLeapsAndTheCameraFollowsAcrossTheWrap()
+	{
+		Play();
+		float startY = Worm.posY;
+		Do("key Fire1", "frames 30", "keyup Fire1");
+		Assert.NotEqual(startY, Worm.posY);
+		Assert.True(Worm.tunnelRenderer.trailGroup.childCount > 0);
+		Do("axis Horizontal 1", "frames 30");
+		Assert.Equal(0f, Worm.toDirection);
+		Do("axis Horizontal 0", "frames 60");
+		Vector3 cam = DORDANOR_PlayerCamera.instance.transform.position;
+		Assert.InRange(Mathf.Abs(cam.x - Worm.transform.position.x) % 2560, 0, 100);
+	}
+
+	[Fact]
+	public void G4_ABiteEatsACritterAndScoresOnLanding()
+	{
+		Play();
+		int humans = Worm.humansCurrent;
+		DORDANOR_ActorBase human = Critter(GameObject.Find("Mouth").transform.position);
+		Do("frames 1");
+		Assert.False(human.gameObject.activeSelf);
+		Assert.Equal(humans + 1, Worm.humansCurrent);
+		Assert.Equal(100, Worm.scoreBuildup + Worm.cScore);
+		Assert.Contains("HumanCountLabel: ", Screen());
+	}
+
+	[Fact]
+	public void G5_SpitFliesFromThePoolAndHurtsActors()
+	{
+		Play();
+		DORDANOR_DataManager.instance.spitFireball = true;
+		Worm.Spit();
+		Transform spit = PoolManager.Pools["Spit"].spawned[0];
+		Vector3 from = spit.position;
+		Do("frames 3");
+		Assert.NotEqual(from, spit.position);
+		DORDANOR_ActorBase human = Critter(spit.position + spit.right * 20);
+		Do("frames 10");
+		Assert.False(human.gameObject.activeSelf && human.GetComponent<DORDANOR_ActorBaseFSM>().HP == 1);
+	}
+
+	[Fact]
+	public void G6_RocksHurtTheWormAndEffectsComeFromPools()
+	{
+		Play();
+		int health = Worm.health;
+		DORDANOR_SpawnerObject rocks = DORDANOR_Spawner.instance.progressions[0].levels[1].spawnerObjects[1];
+		Transform r = PoolManager.Pools["Hazards"].Spawn(rocks.prefab.transform, GameObject.Find("Mouth").transform.position, Quaternion.identity);
+		Do("frames 1");
+		Assert.True(Worm.health < health);
+		Assert.False(r.gameObject.activeSelf);
+		Assert.Same(r, PoolManager.Pools["Hazards"].Spawn(rocks.prefab.transform, Vector3.zero, Quaternion.identity));
+	}
+
+	[Fact]
+	public void G8_PauseStopsPlayAndResumeRestoresIt()
+	{
+		Play();
+		Do("tap PauseAndShow");
+		string screen = Screen();
+		Assert.Contains("menus: Pause", screen);
+		Assert.Contains("HighScore: ", screen);
+		Assert.True(FigGame.paused);
+		Assert.Equal(0f, Time.timeScale);
+		float y = Worm.posY;
+		Do("frames 10");
+		Assert.Equal(y, Worm.posY);
+		Do("tap UnpauseAndHide");
+		Assert.False(FigGame.paused);
+		Assert.Equal(1f, Time.timeScale);
+		Do("frames 10");
+		Assert.NotEqual(y, Worm.posY);
+	}
+
+	[Fact]
+	public void G8_ExitFromPauseStoresTheReachedLevel()
+	{
+		Play("Option_Adventure");
+		DORDANOR_Spawner.instance.IncreaseProgressionLevel();
+		Do("tap PauseAndShow", "tap Option_Exit", "tap Option_Yes", "frames 2");
+		Assert.Equal("DORDANOR_Menu", Application.loadedLevelName);
+		Assert.Equal(2, DORDANOR_DataManager.instance.level);
+	}
+
+	[Fact]
+	public void G8_ThePowerUpPopupWaitsForItsButton()
+	{
+		Play();
+		DORDANOR_HUDManager.instance.ShowUpgradeMenuWithText("Fireball", "Spit fire", "Press A");
+		Do("frames 1");
+		Assert.True(FigGame.paused);
+		Assert.Null(Program.FindButton("UnpauseAndHide"));
+		Do("frames 31", "tap UnpauseAndHide");
+		Assert.False(FigGame.paused);
+		Assert.DoesNotContain("PowerUp", Screen());
+	}
+
+	[Fact]
+	public void G9_DeathShowsRetryWhichPostsTheScoreAndReloads()
+	{
+		Play();
+		Worm.cScore = 500;
+		Worm.SubHealth(Worm.health);
+		Do("frames 60");
+		string screen = Screen();
+		Assert.Contains("Retry", screen.Split('\n')[1]);
+		Assert.Contains("Message: Game Over!", screen);
+		Assert.Equal(500, FigSync.instance.GetLeadboardScoreWithName("DORDANOR_MAIN_Time"));
+		Assert.True(Logged("ChartBoost: show interstitial"));
+		Do("tap Option_Retry", "frames 3");
+		Assert.Equal("DORDANOR_Main", Application.loadedLevelName);
+		Assert.Contains("Crack Egg", Screen());
+	}
+
+	[Fact]
+	public void G9_EveryThirdDemoTimeAttackShowsTheSalesPage()
+	{
+		Play();
+		DORDANOR_HUDManager hud = DORDANOR_HUDManager.instance;
+		hud.ShowRetryMenu();
+		Assert.Contains("menus: Retry", Screen());
+		hud.menuRetry.Hide();
+		hud.ShowRetryMenu();
+		Assert.Contains("menus: Retry", Screen());
+		hud.menuRetry.Hide();
+		hud.ShowRetryMenu();
+		Assert.Contains("menus: SalesPage", Screen());
+		Assert.Equal(0, DORDANOR_DataManager.instance.demoModeTimesPlayed);
+	}
+
+	[Fact]
+	public void G10_GoingToTheBackgroundSavesAndShowsThePauseMenu()
+	{
+		Play();
+		File.Delete(Path.Combine(dataDir, "DORDANOR_Sync.sav"));
+		Do("app pause");
+		Assert.Contains("menus: Pause", Screen());
+		Assert.True(File.Exists(Path.Combine(dataDir, "DORDANOR_Sync.sav")));
+		Do("app resume");
+		Assert.True(FigGame.paused);
+		Do("tap UnpauseAndHide", "app unfocus", "app focus");
+		Assert.False(FigGame.paused);
+	}
+
+	[Fact]
+	public void G10_InACutsceneTheBackgroundOnlyPauses()
+	{
+		StartGame();
+		Do("tap Menu_Mode", "tap Option_Adventure", "frames 3", "app pause");
+		Assert.True(FigGame.paused);
+		Assert.DoesNotContain("menus: Pause", Screen());
+		Do("app resume");
+		Assert.False(FigGame.paused);
+	}
+}
