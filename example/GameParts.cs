@@ -262,7 +262,8 @@ public static partial class GameScene
 		Animation anim = parent.AddComponent<Animation>();
 		foreach (string clip in new[] { "Intro", "Idle", "Attack", "Hurt", "Death" })
 		{
-			AnimationClip c = new AnimationClip { name = clip, length = 2 };
+			// The intro outlasts the 4 s boss intro, so the fight starts after it.
+			AnimationClip c = new AnimationClip { name = clip, length = clip == "Intro" ? 5 : 2 };
 			if (clip == "Attack") c.events.Add(new AnimationEvent { time = 1, functionName = "AnimEvent", parameter = "SpawnRocks" });
 			if (clip == "Death") c.events.Add(new AnimationEvent { time = 1, functionName = "AnimEvent", parameter = "FireHead" });
 			anim.AddClip(c, clip);

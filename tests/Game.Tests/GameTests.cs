@@ -123,6 +123,39 @@ public class GameTests : TestBase
 	}
 
 	[Fact]
+	public void G7_TheBossGoesThroughItsStagesAndItsDeathEndsTheGame()
+	{
+		StartGame();
+		Restart(d => { d.level = 5; d.isDemoMode = false; });
+		Do("tap Menu_Mode", "tap Option_Adventure", "frames 3", "tap A", "tap A", "tap A", "tap A", "frames 5");
+		Assert.True(DORDANOR_Spawner.instance.cBossMode);
+		DORDANOR_GiantRobot robot = (DORDANOR_GiantRobot)Object.FindObjectOfType(typeof(DORDANOR_GiantRobot));
+		Do("frames 125");
+		Assert.True(DORDANOR_HUDManager.instance.inCutscene);
+		Do("frames 40");
+		Assert.Equal(1, robot.Stage);
+		Assert.Contains("camera: target Wojira", Screen());
+		Assert.True(Logged("Audio: play BGM - Boss Fight"));
+		for (int stage = 2; stage <= 4; ++stage)
+		{
+			for (int i = robot.weakpoints; i > 0; --i) robot.SubtrackWeakpoint();
+			Do("frames 2");
+			Assert.Equal(stage, robot.Stage);
+		}
+		robot.SubtrackWeakpoint();
+		Do("frames 40");
+		Assert.Contains("camera: target SantaHead", Screen());
+		Do("frames 160");
+		Assert.Contains("EndText1: Conglaturation!!!", Screen());
+		Do("frames 190");
+		Assert.Contains("EndText2: FINAL SCORE", Screen());
+		Do("frames 360", "tap Option_Exit", "frames 2");
+		Assert.Equal("DORDANOR_Menu", Application.loadedLevelName);
+		Assert.Equal(1, DORDANOR_DataManager.instance.level);
+		Assert.Equal(100f, FigSync.instance.GetAchievementItemWithName("DORDANOR_MAIN_BeatGame").percent);
+	}
+
+	[Fact]
 	public void G8_PauseStopsPlayAndResumeRestoresIt()
 	{
 		Play();
