@@ -249,7 +249,8 @@ namespace UnityEngine
 			foreach (Action a in due) a();
 			Input.BeginFrame();
 			Time.Advance(frameTime);
-			foreach (Behaviour b in Live()) Send(b, "FixedUpdate");
+			RunStarts();
+			foreach (Behaviour b in Live()) if (b.started) Send(b, "FixedUpdate");
 			Physics.Simulate(Time.deltaTime);
 			RunStarts();
 			foreach (Behaviour b in Live())
