@@ -22,6 +22,7 @@ public class DORDANOR_ActorBase : DORDANOR_WrapTransform
 	int damage;
 	bool tossed;
 	float groundY;
+	float walkAcceleration;
 
 	public FigVar GetVar(string inName)
 	{
@@ -89,9 +90,12 @@ public class DORDANOR_ActorBase : DORDANOR_WrapTransform
 			tossFromPileDriver = false;
 			if (!tossed)
 			{
+				// In the air the speed follows gravity at once, not at the walking acceleration.
 				tossed = true;
 				groundY = transform.position.y;
 				gravity = tossGravity;
+				walkAcceleration = acceleration;
+				acceleration = 1000f;
 			}
 			ySpeed = tossSpeed;
 			vY = tossSpeed;
@@ -101,6 +105,7 @@ public class DORDANOR_ActorBase : DORDANOR_WrapTransform
 		{
 			tossed = false;
 			gravity = 0;
+			acceleration = walkAcceleration;
 			ySpeed = 0;
 			vY = 0;
 			transform.position = new Vector3(transform.position.x, groundY, transform.position.z);

@@ -255,4 +255,99 @@ public class GameTests : TestBase
 		Do("app resume");
 		Assert.False(FigGame.paused);
 	}
+
+	[Fact]
+	public void CameraEasesZoomFollowsAcrossTheWrapAndShakesOff()
+	{
+		Play();
+		DORDANOR_PlayerCamera cam = DORDANOR_PlayerCamera.instance;
+		cam.zoom = 1; cam.zoomTo = 2; cam.zoomToSpeed = 0.5f;
+		Do("frames 1");
+		Assert.Equal(1.5f, cam.zoom, 3);
+		Assert.Equal(cam.baseSize / 1.5f, cam.GetComponent<Camera>().orthographicSize, 3);
+
+		GameObject target = new GameObject("Target");
+		target.transform.position = new Vector3(2550, 0, 0);
+		cam.targetObj = target.transform;
+		cam.smoothFollow = false;
+		Do("frames 1");
+		Assert.Equal(2550f, cam.transform.position.x, 1);
+		cam.smoothFollow = true;
+		target.transform.position = new Vector3(10, 0, 0);
+		Do("frames 1");
+		Assert.InRange(cam.transform.position.x, -10f, 10f);
+
+		cam.ScreenShake(1);
+		Do("frames 1");
+		Vector3 shaken = cam.transform.position;
+		Do("frames 60");
+		Assert.NotEqual(shaken, cam.transform.position);
+		Vector3 still = cam.transform.position;
+		Do("frames 1");
+		Assert.Equal(still.y, cam.transform.position.y, 1);
+	}
+
+	[Fact]
+	public void SpawnerLevelsSetGrowthAndTheDemoEndsOnTheSalesPage()
+	{
+		Play("Option_Adventure");
+		DORDANOR_Spawner spawner = DORDANOR_Spawner.instance;
+		Assert.Equal("Standard_Demo", DORDANOR_DataManager.instance.progressionName);
+		Assert.Equal(1, spawner.cLevel);
+		Assert.Equal(5, Worm.humansBeforeGrow);
+		Do("frames 60");
+		Assert.True(spawner.critterGroup.childCount > 0);
+		foreach (Transform t in spawner.critterGroup)
+			Assert.Same(spawner.progressions[1].levels[0].spawnerObjects[0], t.GetComponent<DORDANOR_WrapTransform>().spawnerObject);
+		Assert.True(spawner.progressions[1].levels[0].spawnerObjects[0].currentSpawnCount <= 4);
+
+		Worm.humansCurrent = 5;
+		Do("frames 1");
+		Assert.Equal(2, spawner.cLevel);
+		Assert.Equal(8, Worm.humansBeforeGrow);
+		spawner.IncreaseProgressionLevel();
+		Assert.Contains("SalesPage", Screen().Split('\n')[1]);
+	}
+
+	[Fact]
+	public void TheTimeAttackClockCountsDownGainsTimeAndEndsTheRun()
+	{
+		Play();
+		DORDANOR_Spawner spawner = DORDANOR_Spawner.instance;
+		float left = spawner.bonusModeTimer;
+		Do("frames 30");
+		Assert.Equal(left - 30, spawner.bonusModeTimer, 1);
+		Assert.Contains("HumanCountLabel: " + spawner.lastSetBonusModeTimer, Screen());
+		spawner.bonusModeTimer = 10;
+		DORDANOR_SpawnerObject clocks = spawner.progressions[2].levels[0].spawnerObjects[1];
+		PoolManager.Pools["Hazards"].Spawn(clocks.prefab.transform, GameObject.Find("Mouth").transform.position, Quaternion.identity);
+		Do("frames 1");
+		Assert.InRange(spawner.bonusModeTimer, 3000, 3010);
+		Assert.Contains("Label: +100 SECONDS", Screen());
+		spawner.bonusModeTimer = 5;
+		Do("frames 80");
+		Assert.Contains("Retry", Screen().Split('\n')[1]);
+	}
+
+	[Fact]
+	public void SpitHurtsActorsAndATossThrowsThemUpUntilTheyLand()
+	{
+		Play();
+		DORDANOR_ActorBase human = Critter(new Vector3(Worm.posX + 300, 8, 0));
+		human.hp = 2;
+		GameObject spit = new GameObject("Spit") { tag = "WojiraSpit1" };
+		human.OnTriggerEnter(spit.AddComponent<BoxCollider>());
+		Assert.True(human.gameObject.activeSelf);
+		human.OnTriggerEnter(spit.GetComponent<BoxCollider>());
+		Assert.False(human.gameObject.activeSelf);
+
+		DORDANOR_ActorBase other = Critter(new Vector3(Worm.posX + 300, 8, 0));
+		Do("frames 2");
+		float ground = other.transform.position.y;
+		other.tossFromPileDriver = true;
+		Do("frames 5");
+		Assert.True(other.transform.position.y > ground + 10);
+		Do("frames 40");
+		Assert.Equal(ground, other.transform.position.y, 1);
+	}
 }
