@@ -23,7 +23,9 @@ public class GPGPlayerInfo
 public class GPGManager : MonoBehaviour
 {
 	public static event Action<string> authenticationSucceededEvent;
+#pragma warning disable CS0067 // the sign-in stand-in never fails
 	public static event Action<string> authenticationFailedEvent;
+#pragma warning restore CS0067
 	public static event Action userSignedOutEvent;
 	public static event Action<List<GPGScore>> loadScoresSucceededEvent;
 
@@ -35,7 +37,8 @@ public class GPGManager : MonoBehaviour
 public class PlayGameServices
 {
 	public const string localPlayer = "local-player";
-	static bool signedIn;
+	/// <summary>Kept while the app runs, as the service keeps a sign-in; a test may clear it.</summary>
+	public static bool signedIn;
 	/// <summary>Best score per leaderboard, and the unlocked achievements.</summary>
 	public static Dictionary<string, long> scores = new Dictionary<string, long>();
 	public static HashSet<string> achievements = new HashSet<string>();
@@ -73,7 +76,8 @@ public delegate void LoginStateChangeCB(int status);
 
 public class Swarm
 {
-	static bool loggedIn;
+	/// <summary>Kept while the app runs; a test may clear it.</summary>
+	public static bool loggedIn;
 	public static void init(int appId, string appAuth) { Engine.RunLater(delegate { loggedIn = true; SwarmLoginManager.Tell(3); }); }
 	public static void enableAlternativeMarketCompatability() { }
 	public static void disableNotificationPopups() { }

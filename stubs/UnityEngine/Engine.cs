@@ -364,7 +364,7 @@ namespace UnityEngine
 
 		static bool Serialized(FieldInfo f, bool all)
 		{
-			if (f.IsStatic || f.IsNotSerialized || f.IsLiteral || f.IsInitOnly) return false;
+			if (f.IsStatic || f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsLiteral || f.IsInitOnly) return false;
 			if (typeof(Delegate).IsAssignableFrom(f.FieldType)) return false;
 			return all || f.IsPublic || f.IsDefined(typeof(SerializeField), true);
 		}

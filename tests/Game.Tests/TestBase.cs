@@ -16,6 +16,8 @@ public abstract class TestBase : IDisposable
 	{
 		Engine.Reset();
 		FigGame.paused = false;
+		PlayGameServices.signedIn = false;
+		Swarm.loggedIn = false;
 		Engine.rethrow = true;
 		dataDir = Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(dataDir);
