@@ -194,6 +194,39 @@ public class FrameworkTests : TestBase
 	}
 
 	[Fact]
+	public void F7_MogaAndICadeButtonsMapOntoTheNamedButtons()
+	{
+		StartGame();
+		try
+		{
+			Assert.False(FigInputManager.GetButton("Fire1"));
+			MogaInput.controllerState = 1;
+			MogaInput.padButtons.Add(96);
+			Do("frames 1");
+			Assert.True(FigInputManager.GetButton("Fire1"));
+			Assert.True(FigPlatformManager.instance.isController);
+			MogaInput.padButtons.Clear();
+			MogaInput.controllerState = 0;
+			iCadeBinding.state.ButtonD = true;
+			Do("frames 1");
+			Assert.True(FigInputManager.GetButton("Fire2"));
+			Assert.True(FigInputManager.iCadeActive);
+			iCadeBinding.state.ButtonD = false;
+			iCadeBinding.state.JoystickDown = true;
+			Do("frames 1");
+			Assert.Equal(-1f, FigInputManager.GetAxis("Vertical"));
+			Assert.Contains("button Menu_Options [highlighted]", Screen());
+		}
+		finally
+		{
+			iCadeBinding.state = new iCadeState();
+			MogaInput.controllerState = 0;
+			MogaInput.padButtons.Clear();
+			FigInputManager.iCadeActive = false;
+		}
+	}
+
+	[Fact]
 	public void F7_KeyLoggerRecordsAndPlaysBack()
 	{
 		string cwd = Directory.GetCurrentDirectory();

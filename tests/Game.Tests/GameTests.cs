@@ -110,6 +110,21 @@ public class GameTests : TestBase
 	}
 
 	[Fact]
+	public void G5_AChargedTailGemFiresAnEMPThatTossesNearbyCritters()
+	{
+		Play();
+		DORDANOR_DataManager.instance.tailGemsMax = 1;
+		DORDANOR_DataManager.instance.empLevel = 1;
+		Do("frames 40");
+		Assert.Contains("BButton/Label: EMP", Screen());
+		DORDANOR_ActorBase near = Critter(Worm.transform.position + new Vector3(50, 0, 0));
+		Do("tap B");
+		Assert.True(Logged("Audio: play Worm - EMP"));
+		Assert.False(Worm.tailGems[0].isCharged);
+		Assert.True(near.transform.position.y > Worm.transform.position.y);
+	}
+
+	[Fact]
 	public void G6_RocksHurtTheWormAndEffectsComeFromPools()
 	{
 		Play();
