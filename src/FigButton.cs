@@ -17,7 +17,6 @@ public class FigButton : FigTouchable {
 	public string[] carouselIDs;
 	public int carouselIndex;
 	public bool buttonEnabled = true;
-	public FigSprite buttonSprite;
 
 	FigInputResponder Target() {
 		if(targetResponder != null) return targetResponder;
@@ -82,14 +81,15 @@ public class FigButton : FigTouchable {
 		sliderPercent = Mathf.Clamp01((world.x - b.min.x) / Mathf.Max(b.max.x - b.min.x, 0.0001f));
 	}
 
+	/// <summary>
+	/// A disabled button ignores presses and releases.
+	/// </summary>
 	public void EnableButton() {
 		buttonEnabled = true;
-		if(buttonSprite != null) buttonSprite.color = new Color(1, 1, 1, 1);
 	}
 
 	public void DisableButton() {
 		buttonEnabled = false;
-		if(buttonSprite != null) buttonSprite.color = new Color(1, 1, 1, 0.5f);
 	}
 
 	/// <summary>

@@ -342,7 +342,7 @@ namespace UnityEngine
 			copy.SetActive(source.activeSelf);
 			map[source] = copy;
 			map[source.transform] = copy.transform;
-			if (parent != null) { parent.children.Add(copy.transform); SetParentRaw(copy.transform, parent); }
+			if (parent != null) { parent.children.Add(copy.transform); copy.transform.parentValue = parent; }
 			copy.transform.localPosition = source.transform.localPosition;
 			copy.transform.localRotation = source.transform.localRotation;
 			copy.transform.localScale = source.transform.localScale;
@@ -358,9 +358,6 @@ namespace UnityEngine
 			foreach (Transform child in source.transform.children) CloneTree(child.gameObject, copy.transform, map);
 			return copy;
 		}
-
-		static readonly FieldInfo parentField = typeof(Transform).GetField("parentValue", BindingFlags.Instance | BindingFlags.NonPublic);
-		static void SetParentRaw(Transform t, Transform parent) { parentField.SetValue(t, parent); }
 
 		static bool Serialized(FieldInfo f, bool all)
 		{

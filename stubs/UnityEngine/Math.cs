@@ -124,11 +124,9 @@ namespace UnityEngine
 	{
 		public float r, g, b, a;
 		public Color(float inR, float inG, float inB, float inA) { r = inR; g = inG; b = inB; a = inA; }
-		public Color(float inR, float inG, float inB) : this(inR, inG, inB, 1) { }
 		public static Color white { get { return new Color(1, 1, 1, 1); } }
 		public static Color black { get { return new Color(0, 0, 0, 1); } }
 		public static Color red { get { return new Color(1, 0, 0, 1); } }
-		public static Color clear { get { return new Color(0, 0, 0, 0); } }
 		public static Color Lerp(Color a, Color b, float t)
 		{
 			t = Mathf.Clamp01(t);

@@ -69,7 +69,6 @@ namespace UnityEngine
 		public bool active { get { return go.active; } set { go.active = value; } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return go.GetComponent(type); }
 		public T[] GetComponents<T>() where T : Component { return go.GetComponents<T>(); }
@@ -177,7 +176,7 @@ namespace UnityEngine
 
 	public class Transform : Component, IEnumerable
 	{
-		Transform parentValue;
+		internal Transform parentValue;
 		internal List<Transform> children = new List<Transform>();
 		public Vector3 localPosition { get; set; }
 		public Quaternion localRotation { get; set; }
@@ -210,7 +209,6 @@ namespace UnityEngine
 
 		public Transform root { get { return parentValue == null ? this : parentValue.root; } }
 		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 
 		public Vector3 lossyScale { get { return parentValue == null ? localScale : Vector3.Scale(parentValue.lossyScale, localScale); } }
 		public Quaternion rotation
@@ -253,7 +251,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform Find(string inName) { return FindChild(inName); }
 
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 	}

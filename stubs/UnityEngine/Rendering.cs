@@ -123,7 +123,6 @@ namespace UnityEngine
 		public void SetColor(string propertyName, Color inColor) { colorValues[propertyName] = inColor; }
 		public Color GetColor(string propertyName) { Color c; return colorValues.TryGetValue(propertyName, out c) ? c : Color.white; }
 		public void SetVector(string propertyName, Vector4 vector) { vectorValues[propertyName] = vector; }
-		public Vector4 GetVector(string propertyName) { Vector4 v; vectorValues.TryGetValue(propertyName, out v); return v; }
 	}
 
 	public enum FilterMode { Point, Bilinear, Trilinear }
@@ -192,9 +191,7 @@ namespace UnityEngine
 			return true;
 		}
 		public void CrossFade(string inName) { Play(inName); }
-		public void Stop() { playing = null; }
 		public bool IsPlaying(string inName) { return playing == inName; }
-		public bool isPlaying { get { return playing != null; } }
 
 		internal void Tick(float dt)
 		{

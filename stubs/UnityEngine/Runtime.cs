@@ -31,7 +31,6 @@ namespace UnityEngine
 		/// <summary>Every line logged since the last Engine.Reset, for the tests.</summary>
 		public static List<string> history = new List<string>();
 		public static void Log(object message) { Write("" + message); }
-		public static void LogWarning(object message) { Write("Warning: " + message); }
 		public static void LogError(object message) { Write("Error: " + message); }
 		public static void LogError(object message, Object context) { Write("Error: " + message + " (" + (context == null ? "null" : context.name) + ")"); }
 		static void Write(string line) { history.Add(line); Console.WriteLine(line); }
@@ -105,12 +104,12 @@ namespace UnityEngine
 	/// <summary>Keys, buttons and axes by name, and one pointer (finger 0 / mouse), set by the start and the tests.</summary>
 	public class Input
 	{
-		static HashSet<string> held = new HashSet<string>(), heldBefore = new HashSet<string>(), down = new HashSet<string>(), up = new HashSet<string>();
+		static HashSet<string> held = new HashSet<string>(), heldBefore = new HashSet<string>(), down = new HashSet<string>();
 		static Dictionary<string, float> axes = new Dictionary<string, float>();
 		static bool pointer, pointerBefore, pointerDown, pointerUp;
 		public static Vector3 mousePosition { get; private set; }
 
-		internal static void Reset() { held.Clear(); heldBefore.Clear(); down.Clear(); up.Clear(); axes.Clear(); pointer = pointerBefore = pointerDown = pointerUp = false; }
+		internal static void Reset() { held.Clear(); heldBefore.Clear(); down.Clear(); axes.Clear(); pointer = pointerBefore = pointerDown = pointerUp = false; }
 
 		public static void SetKey(string name, bool isHeld) { if (isHeld) held.Add(name); else held.Remove(name); }
 		public static void SetAxis(string name, float value) { axes[name] = value; }
@@ -119,7 +118,6 @@ namespace UnityEngine
 		internal static void BeginFrame()
 		{
 			down = new HashSet<string>(held); down.ExceptWith(heldBefore);
-			up = new HashSet<string>(heldBefore); up.ExceptWith(held);
 			heldBefore = new HashSet<string>(held);
 			pointerDown = pointer && !pointerBefore;
 			pointerUp = !pointer && pointerBefore;
@@ -128,10 +126,8 @@ namespace UnityEngine
 
 		public static bool GetKey(string name) { return held.Contains(name); }
 		public static bool GetKeyDown(string name) { return down.Contains(name); }
-		public static bool GetKeyUp(string name) { return up.Contains(name); }
 		public static bool GetButton(string buttonName) { return GetKey(buttonName); }
 		public static bool GetButtonDown(string buttonName) { return GetKeyDown(buttonName); }
-		public static bool GetButtonUp(string buttonName) { return GetKeyUp(buttonName); }
 		public static float GetAxis(string axisName) { float v; return axes.TryGetValue(axisName, out v) ? v : 0; }
 		public static bool GetMouseButton(int button) { return button == 0 && pointer; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && pointerDown; }
@@ -143,11 +139,10 @@ namespace UnityEngine
 		public static int width { get; private set; }
 		public static int height { get; private set; }
 		public static int sleepTimeout { get; set; }
-		public static void SetResolution(int inWidth, int inHeight, bool fullscreen) { width = inWidth; height = inHeight; }
 		static Screen() { width = 960; height = 640; }
 	}
 
-	public class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+	public class SleepTimeout { public const int NeverSleep = -1; }
 
 	public class SystemInfo { public static bool supportsImageEffects { get { return true; } } }
 
