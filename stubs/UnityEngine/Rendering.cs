@@ -123,6 +123,7 @@ namespace UnityEngine
 		public void SetColor(string propertyName, Color inColor) { colorValues[propertyName] = inColor; }
 		public Color GetColor(string propertyName) { Color c; return colorValues.TryGetValue(propertyName, out c) ? c : Color.white; }
 		public void SetVector(string propertyName, Vector4 vector) { vectorValues[propertyName] = vector; }
+		public Vector4 GetVector(string propertyName) { Vector4 v; vectorValues.TryGetValue(propertyName, out v); return v; }
 	}
 
 	public enum FilterMode { Point, Bilinear, Trilinear }

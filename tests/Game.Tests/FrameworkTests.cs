@@ -149,6 +149,41 @@ public class FrameworkTests : TestBase
 	}
 
 	[Fact]
+	public void F5_QuadsClipperAndMotionBlur()
+	{
+		FigSpriteQuad quad = null;
+		FigSpriteClipper clipper = null;
+		FigSprite blurred = null;
+		Engine.Build(delegate
+		{
+			FigGame game = new GameObject("Game").AddComponent<FigGame>();
+			quad = new GameObject("Quad").AddComponent<FigSpriteQuad>();
+			GameObject cam = new GameObject("Cam");
+			cam.transform.position = new Vector3(0, 0, -10);
+			clipper = new GameObject("Clip").AddComponent<FigSpriteClipper>();
+			clipper.gameObject.AddComponent<BoxCollider>().size = new Vector3(100, 50, 1);
+			clipper.myCam = cam.AddComponent<Camera>();
+			clipper.buttonsGroup = new GameObject("Buttons").transform;
+			Kit.Sprite("Part", Kit.Obj("Button", clipper.buttonsGroup).transform);
+			blurred = Kit.Sprite("Blurred", null);
+			blurred.gameObject.AddComponent<FigSpriteMotionBlur>();
+		});
+		quad.color = new Color(1, 0, 0, 1);
+		quad.Build();
+		Assert.Equal(4, quad.GetComponent<MeshFilter>().sharedMesh.vertexCount);
+		Frames(1);
+		Material clipped = GameObject.Find("Part").GetComponent<MeshRenderer>().sharedMaterial;
+		Assert.Equal(new Vector4(430, 295, 530, 345), clipped.GetVector("_ClipRect"));
+		Assert.Equal("Fig/HUDClip", clipped.shader.name);
+
+		FigGame.instance.slowMoMult = 0.5f;
+		blurred.transform.position = new Vector3(50, 0, 0);
+		Frames(3);
+		Assert.Equal(3, blurred.transform.childCount);
+		foreach (Transform copy in blurred.transform) Assert.True(copy.gameObject.activeSelf);
+	}
+
+	[Fact]
 	public void F6_TweensRunTheirActionsInOrder()
 	{
 		FigTween tween = null;
