@@ -33,8 +33,6 @@ public class FigQuadDebrisManager : MonoBehaviour {
 	List<Debris> live = new List<Debris>();
 	List<Transform> spare = new List<Transform>();
 
-	public int liveCount { get { return live.Count; } }
-
 	void Awake() {
 		instance = this;
 	}
