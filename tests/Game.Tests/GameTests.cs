@@ -82,6 +82,19 @@ public class GameTests : TestBase
 	}
 
 	[Fact]
+	public void G3_TheTwoWaySchemeSetByOptionsSteersOnlyLeftOrRight()
+	{
+		StartGame();
+		Do("tap Menu_Options", "tap Option_Control", "tap Menu_CallingMenu");
+		Play();
+		Assert.True(DORDANOR_HUDManager.instance.mobileDPAD.twoDirectionMode);
+		Do("axis Vertical 1", "axis Horizontal -0.5");
+		Assert.Equal(180f, Worm.toDirection);
+		Do("axis Horizontal 0.5");
+		Assert.Equal(0f, Worm.toDirection);
+	}
+
+	[Fact]
 	public void G4_ABiteEatsACritterAndScoresOnLanding()
 	{
 		Play();
