@@ -95,16 +95,21 @@ public class GameTests : TestBase
 	}
 
 	[Fact]
-	public void G4_ABiteEatsACritterAndScoresOnLanding()
+	public void G4_BitesInTheAirBuildUpAScoreThatIsMultipliedOnLanding()
 	{
 		Play();
+		Assert.True(Worm.airborne);
 		int humans = Worm.humansCurrent;
-		DORDANOR_ActorBase human = Critter(GameObject.Find("Mouth").transform.position);
+		DORDANOR_ActorBase first = Critter(GameObject.Find("Mouth").transform.position);
+		Critter(GameObject.Find("Mouth").transform.position);
 		Do("frames 1");
-		Assert.False(human.gameObject.activeSelf);
-		Assert.Equal(humans + 1, Worm.humansCurrent);
-		Assert.Equal(100, Worm.scoreBuildup + Worm.cScore);
-		Assert.Contains("HumanCountLabel: ", Screen());
+		Assert.False(first.gameObject.activeSelf);
+		Assert.Equal(humans + 2, Worm.humansCurrent);
+		Assert.Equal(200, Worm.scoreBuildup);
+		Assert.Contains("ScoreAdd: +200X2", Screen());
+		for (int i = 0; i < 200 && Worm.airborne; ++i) Do("frames 1");
+		Assert.Equal(400, Worm.cScore);
+		Assert.Contains("Score: 400", Screen());
 	}
 
 	[Fact]
