@@ -311,7 +311,10 @@ public static partial class GameScene
 
 		FigStateMachine m = r.AddComponent<FigStateMachine>();
 		m.startState = "Intro";
-		m.states.Add(RobotState("Intro", "Stage1", new[] { Call("Play Animation", V("AnimationName", "Intro")) }, When("Animation Finished", "Stage1", V("AnimationName", "Intro"))));
+		FigStateMachineState intro = new FigStateMachineState { name = "Intro" };
+		intro.enterActions.Add(Call("Play Animation", V("AnimationName", "Intro")));
+		intro.transitions.Add(When("Animation Finished", "Stage1", V("AnimationName", "Intro")));
+		m.states.Add(intro);
 		for (int stage = 1; stage <= 4; ++stage)
 		{
 			string next = stage < 4 ? "Stage" + (stage + 1) : "Dead";
@@ -343,14 +346,6 @@ public static partial class GameScene
 		gone.enterActions.Add(Call("Dead"));
 		m.states.Add(gone);
 		return r;
-	}
-
-	static FigStateMachineState RobotState(string inName, string inNext, FigStateMachineCall[] inEnter, FigStateMachineTransition inWhen)
-	{
-		FigStateMachineState s = new FigStateMachineState { name = inName };
-		s.enterActions.AddRange(inEnter);
-		s.transitions.Add(inWhen);
-		return s;
 	}
 
 	static GameObject Hazard<T>(string inName) where T : DORDANOR_WrapTransform

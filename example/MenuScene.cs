@@ -19,7 +19,7 @@ public static class MenuScene
 
 		GameObject hud = Kit.Obj("HUD", null);
 		hud.transform.position = Kit.hudOrigin;
-		FigPlatformManager platform = Kit.Add<FigPlatformManager>("PlatformManager", hud.transform);
+		Kit.Add<FigPlatformManager>("PlatformManager", hud.transform);
 		inMenus = Kit.Obj("Menus", hud.transform).transform;
 		Managers.WireSyncMenus(inMenus);
 		return hud.transform;
