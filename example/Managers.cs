@@ -61,7 +61,8 @@ public static class Managers
 		for (int i = 0; i < 3; ++i)
 		{
 			quality.qualityValues[i] = Kit.Add<FigVarList>("Quality" + (FigQualityLevel)i, t);
-			FigVar max = new FigVar(4 + 4 * i);
+			// The background spawner divides its count by this: Low 4, Med 2, High 1.
+			FigVar max = new FigVar(4 >> i);
 			max.name = "BgObjectMax";
 			quality.qualityValues[i].AddVar(max);
 		}

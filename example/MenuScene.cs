@@ -148,7 +148,7 @@ public static class MenuScene
 		FigButton optBack = Kit.Button("Menu_CallingMenu", o, -400, 280, "Back");
 		opt.backArrow = optBack.transform;
 		opt.unlockSetButton = new[] { Kit.Row(control), Kit.Row(opt.MusicSlider), Kit.Row(opt.SFXSlider), Kit.Row(debug), Kit.Row(optBack) };
-		opt.lockSetButton = opt.unlockSetButton;
+		opt.lockSetButton = opt.highlightButtons = opt.unlockSetButton;
 
 		// Info, credits, more games and the tutorial
 		DORDANOR_MenuInfo info2 = Kit.Menu<DORDANOR_MenuInfo>("Info", menus);

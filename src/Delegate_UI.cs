@@ -1,4 +1,4 @@
 /// <summary>
-/// The signature of lets an action edit the state's values in the state machine setup.
+/// The signature of a method that lets an action or query edit its values in the state machine setup.
 /// </summary>
 public delegate void Delegate_UI();

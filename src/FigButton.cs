@@ -37,7 +37,8 @@ public class FigButton : FigTouchable {
 
 	public override void TouchPress(Vector2 inPos) {
 		if(!buttonEnabled) return;
-		if(isSlider && fingerID != -10) SetSliderFromScreen(inPos);
+		// Hotkeys and Accept press at (0, 0), which has no screen position: the slider keeps its value.
+		if(isSlider && inPos != Vector2.zero) SetSliderFromScreen(inPos);
 		FigInputResponder target = Target();
 		if(target != null) target.ButtonPress(gameID, this);
 	}

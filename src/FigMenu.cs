@@ -29,32 +29,42 @@ public class FigMenu : FigInputResponder {
 	public virtual void Update() {
 		if(FigInputManager.instance == null || highlightButtons == null || highlightButtons.Length == 0) return;
 
-		int row = highlightRow;
-		int column = highlightColumn;
-		if(FigInputManager.GetButtonDown("MenuUp")) row--;
-		else if(FigInputManager.GetButtonDown("MenuDown")) row++;
-		else if(FigInputManager.GetButtonDown("MenuLeft")) column--;
-		else if(FigInputManager.GetButtonDown("MenuRight")) column++;
+		int rowStep = 0;
+		int columnStep = 0;
+		if(FigInputManager.GetButtonDown("MenuUp")) rowStep = -1;
+		else if(FigInputManager.GetButtonDown("MenuDown")) rowStep = 1;
+		else if(FigInputManager.GetButtonDown("MenuLeft")) columnStep = -1;
+		else if(FigInputManager.GetButtonDown("MenuRight")) columnStep = 1;
 		else return;
 
-		row = (row + highlightButtons.Length) % highlightButtons.Length;
-		if(row != highlightRow) column = 0;
-		FigButton[] across = highlightButtons[row].horizButtons;
-		int width = across == null || across.Length == 0 ? 1 : across.Length;
-		column = (column + width) % width;
+		// A move passes over buttons that are not active, until it comes round to where it started.
+		int row = highlightRow;
+		int column = highlightColumn;
+		FigButton button;
+		do {
+			row = (row + rowStep + highlightButtons.Length) % highlightButtons.Length;
+			if(rowStep != 0) column = row == highlightRow ? highlightColumn : 0;
+			FigButton[] across = highlightButtons[row].horizButtons;
+			int width = across == null || across.Length == 0 ? 1 : across.Length;
+			column = (column + columnStep + width) % width;
+			button = ButtonAt(row, column);
+		} while((button == null || !button.gameObject.active) && (row != highlightRow || column != highlightColumn));
 		if(row == highlightRow && column == highlightColumn) return;
 
 		highlightRow = row;
 		highlightColumn = column;
-		FigButton button = CurrentHighlight();
 		SetHighlight(button);
 		if(button != null) ButtonHighlight(button.gameID, button);
 	}
 
 	FigButton CurrentHighlight() {
-		if(highlightButtons == null || highlightRow >= highlightButtons.Length) return null;
-		FigMenuHighlight h = highlightButtons[highlightRow];
-		if(h.horizButtons != null && highlightColumn < h.horizButtons.Length) return h.horizButtons[highlightColumn];
+		return ButtonAt(highlightRow, highlightColumn);
+	}
+
+	FigButton ButtonAt(int inRow, int inColumn) {
+		if(highlightButtons == null || inRow >= highlightButtons.Length) return null;
+		FigMenuHighlight h = highlightButtons[inRow];
+		if(h.horizButtons != null && inColumn < h.horizButtons.Length) return h.horizButtons[inColumn];
 		return h.button;
 	}
 

@@ -2,12 +2,11 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// A named kind of debris: how fast its quads fly out, how they fall and how long they fade.
+/// A named kind of debris: how fast its quads fly out, how they fall and how long they last.
 /// </summary>
 [System.Serializable]
 public class FigQuadDebrisType {
 	public string name;
-	public Color color = Color.white;
 	public float speedMin = 1;
 	public float speedMax = 4;
 	public float gravity = -0.2f;
@@ -15,7 +14,7 @@ public class FigQuadDebrisType {
 }
 
 /// <summary>
-/// Spawns debris quads of a named type that fly out, fall and fade over their life (in frames at
+/// Spawns debris quads of a named type that fly out and fall over their life (in frames at
 /// 30 a second); spent quads are reused.
 /// </summary>
 public class FigQuadDebrisManager : MonoBehaviour {
@@ -28,7 +27,6 @@ public class FigQuadDebrisManager : MonoBehaviour {
 		public FigQuadDebrisType type;
 		public Vector3 velocity;
 		public float age;
-		public float alpha;
 	}
 	List<Debris> live = new List<Debris>();
 	List<Transform> spare = new List<Transform>();
@@ -61,7 +59,6 @@ public class FigQuadDebrisManager : MonoBehaviour {
 			d.quad = quad;
 			d.type = type;
 			d.velocity = new Vector3(Mathf.Cos(angle) * speed, Mathf.Sin(angle) * speed, 0);
-			d.alpha = type.color.a;
 			live.Add(d);
 		}
 	}
@@ -74,7 +71,6 @@ public class FigQuadDebrisManager : MonoBehaviour {
 			d.age += step;
 			d.velocity.y += d.type.gravity * step;
 			d.quad.position += d.velocity * step;
-			d.alpha = d.type.color.a * Mathf.Clamp01(1 - d.age / d.type.life);
 			if(d.age >= d.type.life) {
 				d.quad.gameObject.SetActive(false);
 				spare.Add(d.quad);

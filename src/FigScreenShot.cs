@@ -10,13 +10,14 @@ public class FigScreenShot : MonoBehaviour
         if (Input.GetKeyDown("c"))
         {
             string currentPath;
-            // Counting past existing file names keeps earlier shots from being overwritten.
+            // Counting past existing file names keeps earlier shots from being overwritten. A relative
+            // name is written under persistentDataPath, so that is where they are looked for.
             do
             {
                 screenshotCount++;
                 currentPath = "screenshot" + screenshotCount + ".png";
             }
-            while (File.Exists(currentPath));
+            while (File.Exists(Path.Combine(Application.persistentDataPath, currentPath)));
             Application.CaptureScreenshot(currentPath);
         }
     }

@@ -1,5 +1,5 @@
 /// <summary>
-/// A product of the in-game store; price is zeroed once bought.
+/// A product of the in-game store; its price is zeroed only when the store gives debugFreeStuff.
 /// </summary>
 [System.Serializable]
 public class FigStoreItem {

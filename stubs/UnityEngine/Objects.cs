@@ -160,10 +160,17 @@ namespace UnityEngine
 			return c;
 		}
 
+		/// <summary>As in Unity, a message that no script receives is logged as an error.</summary>
 		public void SendMessage(string methodName)
 		{
+			bool received = false;
 			foreach (Component c in components.ToArray())
-				if (c is MonoBehaviour) Engine.Send(c, methodName);
+				if (c is MonoBehaviour && Engine.HasMethod(c, methodName, 0))
+				{
+					received = true;
+					Engine.Send(c, methodName);
+				}
+			if (!received) Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 
 		public static GameObject Find(string inName)

@@ -59,7 +59,7 @@ namespace UnityEngine
 			quitRequested = true;
 		}
 
-		/// <summary>Writes a blank PNG image of the screen's size: nothing is drawn here.</summary>
+		/// <summary>Writes a blank PNG image of the screen's size, a relative name under persistentDataPath as on the phones: nothing is drawn here.</summary>
 		public static void CaptureScreenshot(string filename)
 		{
 			MemoryStream raw = new MemoryStream();
@@ -68,7 +68,7 @@ namespace UnityEngine
 				byte[] row = new byte[1 + Screen.width * 3];
 				for (int y = 0; y < Screen.height; ++y) z.Write(row, 0, row.Length);
 			}
-			using (BinaryWriter w = new BinaryWriter(File.Create(filename)))
+			using (BinaryWriter w = new BinaryWriter(File.Create(Path.Combine(persistentDataPath, filename))))
 			{
 				w.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
 				byte[] header = new byte[13];

@@ -304,24 +304,16 @@ public class FrameworkTests : TestBase
 	}
 
 	[Fact]
-	public void F7_TheCKeyWritesNumberedScreenshots()
+	public void F7_TheCKeyWritesNumberedScreenshotsInTheSaveFolder()
 	{
-		string cwd = Directory.GetCurrentDirectory();
-		Directory.SetCurrentDirectory(dataDir);
-		try
-		{
-			File.WriteAllText("screenshot1.png", "taken");
-			Engine.Build(delegate { new GameObject("Shots").AddComponent<FigScreenShot>(); });
-			Input.SetKey("c", true);
-			Frames(1);
-			byte[] png = File.ReadAllBytes("screenshot2.png");
-			Assert.Equal(0x89, png[0]);
-			Assert.Equal(UnityEngine.Screen.width, (png[16] << 24) | (png[17] << 16) | (png[18] << 8) | png[19]);
-		}
-		finally
-		{
-			Directory.SetCurrentDirectory(cwd);
-		}
+		File.WriteAllText(Path.Combine(dataDir, "screenshot1.png"), "taken");
+		Engine.Build(delegate { new GameObject("Shots").AddComponent<FigScreenShot>(); });
+		Input.SetKey("c", true);
+		Frames(1);
+		byte[] png = File.ReadAllBytes(Path.Combine(dataDir, "screenshot2.png"));
+		Assert.Equal(0x89, png[0]);
+		Assert.Equal(UnityEngine.Screen.width, (png[16] << 24) | (png[17] << 16) | (png[18] << 8) | png[19]);
+		Assert.False(File.Exists("screenshot2.png"));
 	}
 
 	[Fact]

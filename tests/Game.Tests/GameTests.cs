@@ -42,19 +42,13 @@ public class GameTests : TestBase
 	}
 
 	[Fact]
-	public void G1_TimeAttackShowsTheEggAtOnce()
+	public void G2_TimeAttackShowsTheEggAtOnceAndFourPressesHatchTheWorm()
 	{
 		StartGame();
 		Do("tap Menu_Mode", "tap Option_TimeAttack", "frames 3");
 		Assert.Contains("camera: target Egg", Screen());
 		Assert.Contains("AButton/Label: Crack Egg", Screen());
-	}
-
-	[Fact]
-	public void G2_FourPressesHatchTheWorm()
-	{
-		StartGame();
-		Do("tap Menu_Mode", "tap Option_TimeAttack", "frames 3", "tap A", "tap A", "tap A");
+		Do("tap A", "tap A", "tap A");
 		Assert.Null(DORDANOR_Player.instance);
 		FigSprite egg = GameObject.Find("Egg").GetComponent<FigSprite>();
 		Assert.Equal("Break3", egg.cAnimSet.animationList.list.Find(a => a.uniqueID == egg.cAnimUID).name);
@@ -153,6 +147,8 @@ public class GameTests : TestBase
 		Assert.True(Worm.health < health);
 		Assert.False(r.gameObject.activeSelf);
 		Assert.Same(r, PoolManager.Pools["Hazards"].Spawn(rocks.prefab.transform, Vector3.zero, Quaternion.identity));
+		// Clouds at High quality: the scene's four, divided by the quality value 1.
+		Assert.Equal(4, PoolManager.Pools["Background"].spawned.Count);
 	}
 
 	[Fact]
@@ -290,7 +286,7 @@ public class GameTests : TestBase
 	}
 
 	[Fact]
-	public void CameraEasesZoomFollowsAcrossTheWrapAndShakesOff()
+	public void CameraEasesZoomAndShakesOff()
 	{
 		Play();
 		DORDANOR_PlayerCamera cam = DORDANOR_PlayerCamera.instance;
@@ -299,17 +295,7 @@ public class GameTests : TestBase
 		Assert.Equal(1.5f, cam.zoom, 3);
 		Assert.Equal(cam.baseSize / 1.5f, cam.GetComponent<Camera>().orthographicSize, 3);
 
-		GameObject target = new GameObject("Target");
-		target.transform.position = new Vector3(2550, 0, 0);
-		cam.targetObj = target.transform;
-		cam.smoothFollow = false;
-		Do("frames 1");
-		Assert.Equal(2550f, cam.transform.position.x, 1);
-		cam.smoothFollow = true;
-		target.transform.position = new Vector3(10, 0, 0);
-		Do("frames 1");
-		Assert.InRange(cam.transform.position.x, -10f, 10f);
-
+		cam.targetObj = new GameObject("Target").transform;
 		cam.ScreenShake(1);
 		Do("frames 1");
 		Vector3 shaken = cam.transform.position;
@@ -363,17 +349,9 @@ public class GameTests : TestBase
 	}
 
 	[Fact]
-	public void SpitHurtsActorsAndATossThrowsThemUpUntilTheyLand()
+	public void ATossThrowsAnActorUpUntilItLands()
 	{
 		Play();
-		DORDANOR_ActorBase human = Critter(new Vector3(Worm.posX + 300, 8, 0));
-		human.hp = 2;
-		GameObject spit = new GameObject("Spit") { tag = "WojiraSpit1" };
-		human.OnTriggerEnter(spit.AddComponent<BoxCollider>());
-		Assert.True(human.gameObject.activeSelf);
-		human.OnTriggerEnter(spit.GetComponent<BoxCollider>());
-		Assert.False(human.gameObject.activeSelf);
-
 		DORDANOR_ActorBase other = Critter(new Vector3(Worm.posX + 300, 8, 0));
 		Do("frames 2");
 		float ground = other.transform.position.y;

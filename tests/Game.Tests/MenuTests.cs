@@ -79,12 +79,18 @@ public class MenuTests : TestBase
 		StartGame();
 		Do("tap Menu_Options");
 		Assert.Contains("menus: Options", Screen());
+		Assert.Contains("button Option_Control [highlighted]", Screen());
 		Do("tap Menu_CallingMenu");
 		Assert.Contains("menus: Main", Screen());
 
 		Do("key MenuDown", "keyup MenuDown");
 		Assert.Contains("button Menu_Options [highlighted]", Screen());
-		Do("key MenuRight", "keyup MenuRight", "frames 5", "key MenuRight", "keyup MenuRight");
+		// The demo hides the leaderboard row: the highlight passes over it and back.
+		Do("frames 5", "key MenuDown", "keyup MenuDown");
+		Assert.Contains("button Option_Exit [highlighted]", Screen());
+		Do("frames 5", "key MenuUp", "keyup MenuUp");
+		Assert.Contains("button Menu_Options [highlighted]", Screen());
+		Do("frames 5", "key MenuRight", "keyup MenuRight", "frames 5", "key MenuRight", "keyup MenuRight");
 		Assert.Contains("button Menu_Info [highlighted]", Screen());
 		Do("key Fire1", "keyup Fire1", "frames 1");
 		Assert.Contains("menus: Info", Screen());
@@ -102,6 +108,8 @@ public class MenuTests : TestBase
 		Do("touch " + quarter.x + " " + quarter.y, "untouch");
 		Assert.InRange(DORDANOR_DataManager.instance.musicVol, 0.2f, 0.3f);
 		Assert.Equal(DORDANOR_DataManager.instance.musicVol, AudioController.GetCategoryVolume("Music"));
+		Do("key MenuDown", "keyup MenuDown", "key Fire1", "keyup Fire1");
+		Assert.InRange(DORDANOR_DataManager.instance.musicVol, 0.2f, 0.3f);
 		Do("tap Option_Debug");
 		Assert.Contains("DebugStats: FPS 30", Screen());
 		Do("tap Option_Debug");

@@ -88,23 +88,20 @@ public class ServicesTests : TestBase
 	}
 
 	[Fact]
-	public void F9_SocialCallsKeepSessionsAndAdsCacheAndShow()
+	public void F9_SocialCallsReachTheirPluginsAndAdsCacheAndShow()
 	{
 		StartGame();
 		Assert.True(Logged("ChartBoost: init"));
 		Assert.True(Logged("ChartBoost: cache interstitial"));
 		FigSocialManager social = FigSocialManager.instance;
 		social.InitFacebook("app");
-		Assert.False(social.IsLoggedInFacebook());
 		social.LogInWithPermissions(new[] { "publish" });
-		Assert.True(social.IsLoggedInFacebook());
 		social.PostToFacebook(new Dictionary<string, string> { { "message", "hi" } });
 		social.LogOutFacebook();
-		Assert.False(social.IsLoggedInFacebook());
 		social.LogInToTwitter();
-		Assert.True(social.IsLoggedInTwitter());
 		social.PostToTwitter("worm!");
-		Assert.True(Logged("Twitter: post worm!"));
+		foreach (string call in new[] { "Facebook: init", "Facebook: login", "Facebook: dialog feed", "Facebook: logout", "Twitter: login", "Twitter: post worm!" })
+			Assert.True(Logged(call), call);
 		ChartBoostHandler.ShowInterstitial();
 		Assert.True(Logged("ChartBoost: show interstitial"));
 

@@ -19,6 +19,8 @@ public abstract class TestBase : IDisposable
 		PlayGameServices.signedIn = false;
 		Swarm.loggedIn = false;
 		Engine.rethrow = true;
+		// A new run of the app starts with no menu-key repeat times; the game time starts at 0 again.
+		((System.Collections.IDictionary)typeof(FigInputManager).GetField("axisAsButtonDict", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
 		dataDir = Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(dataDir);
 		Application.persistentDataPath = dataDir;

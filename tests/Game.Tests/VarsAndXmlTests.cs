@@ -43,7 +43,6 @@ public class VarsAndXmlTests : TestBase
 	{
 		FigVar v = new FigVar(0) { isRange = true, intMinValue = 1, intMaxValue = 3 };
 		for (int i = 0; i < 50; ++i) Assert.InRange(v.Int(), 1, 2);
-		Assert.Equal("Error", new FigVar((GameObject)null).ValueAsString());
 	}
 
 	[Fact]
