@@ -209,9 +209,7 @@ public static partial class GameScene
 		sound.fxName = "Menu - Carousel";
 		sound.targetPosition = hick.transform;
 		Event<DORDANOR_CSFX>(text, 5, 0.5f, hick.gameObject).fxName = "Explosion";
-		DORDANOR_CSInvoke invoke = Event<DORDANOR_CSInvoke>(text, 7.9f, 0.1f, hick.gameObject);
-		invoke.targetObj = inCS.gameObject;
-		invoke.methodName = "IntroTextDone";
+		SkipAtEnd(text, hick.gameObject, inCS.buttonSkip);
 
 		GameObject shootGroup = Kit.Obj("IntroShootGroup", null, 0, 0, false);
 		inCS.csClassicIntroShootGroup = shootGroup;
@@ -224,12 +222,21 @@ public static partial class GameScene
 		shootAnim.endAnimName = "Idle";
 		Event<DORDANOR_CSSetCamera>(shoot, 0, 4, inEgg);
 		Event<DORDANOR_CSSpeechBubble>(shoot, 1, 2, shooter.gameObject).text = "Get it!";
+		SkipAtEnd(shoot, shooter.gameObject, inCS.buttonSkip);
 
 		GameObject endGroup = Kit.Obj("EndingGroup", null, 0, 0, false);
 		inCS.csClassicEndingGroup = endGroup;
 		USSequencer ending = Kit.Add<USSequencer>("EndingSequence", endGroup.transform);
 		ending.Duration = 3;
 		inCS.csClassicEndingSequence = ending;
+	}
+
+	/// <summary>The last event of an intro sequence presses Skip, which moves the intro on.</summary>
+	static void SkipAtEnd(USSequencer inSequence, GameObject inAffected, GameObject inSkip)
+	{
+		DORDANOR_CSInvoke invoke = Event<DORDANOR_CSInvoke>(inSequence, inSequence.Duration - 0.1f, 0.1f, inAffected);
+		invoke.targetObj = inSkip;
+		invoke.methodName = "Accept";
 	}
 
 	static T Event<T>(USSequencer inSequence, float inTime, float inDuration, GameObject inAffected) where T : USEventBase

@@ -28,15 +28,22 @@ public class GameTests : TestBase
 	public void G1_TheIntroPlaysItsEventsAndSkipGoesTextShootEgg()
 	{
 		StartGame();
-		Do("tap Menu_Mode", "tap Option_Adventure", "frames 100");
+		Do("tap Menu_Mode", "tap Option_Adventure", "frames 130");
 		string screen = Screen();
 		Assert.Contains("Story: Year 2013", screen);
 		Assert.Contains("camera: target Hick1", screen);
 		Assert.Contains("Bubble/Text: Something is under the ground!", screen);
 		Assert.True(Logged("Audio: play BGM - Retry"));
+		Assert.Equal(GameObject.Find("WalkPoint").transform.position, GameObject.Find("Hick1").transform.position);
 		Do("tap Skip");
 		Assert.True(DORDANOR_CutsceneControl.instance.csClassicIntroShootSequence.IsPlaying);
 		Do("tap Skip", "frames 1");
+		Assert.Contains("camera: target Egg", Screen());
+		Assert.Null(Program.FindButton("Skip"));
+
+		// Left to play, the intro goes through both sequences to the egg.
+		StartGame();
+		Do("tap Menu_Mode", "tap Option_Adventure", "frames 400");
 		Assert.Contains("camera: target Egg", Screen());
 		Assert.Null(Program.FindButton("Skip"));
 	}
