@@ -73,8 +73,8 @@ public static partial class GameScene
 		actor.spawnPoolName = "Critters";
 		DORDANOR_ActorBaseFSM fsm = c.AddComponent<DORDANOR_ActorBaseFSM>();
 		fsm.HP = 1;
-		fsm.bloodExplodePrefab = Fx("BloodExplode");
-		fsm.bloodSplatPrefab = Fx("BloodSplat");
+		fsm.bloodExplodePrefab = Fx("BloodExplode", "BloodFX");
+		fsm.bloodSplatPrefab = Fx("BloodSplat", "BloodFX");
 		FigStateMachine machine = c.AddComponent<FigStateMachine>();
 		machine.startState = "Walk";
 		FigStateMachineState walk = new FigStateMachineState { name = "Walk" };
@@ -98,16 +98,17 @@ public static partial class GameScene
 	}
 
 	static Dictionary<string, GameObject> fx;
-	static GameObject Fx(string inName)
+	/// <summary>An effect that despawns to the pool it is spawned from.</summary>
+	static GameObject Fx(string inName, string inPool = "FX")
 	{
 		GameObject f;
-		if (fx.TryGetValue(inName, out f)) return f;
-		f = Prefab("FX_" + inName);
+		if (fx.TryGetValue(inPool + "_" + inName, out f)) return f;
+		f = Prefab(inPool + "_" + inName);
 		Kit.SetAnims(f.AddComponent<FigSprite>(), "Explode:4!");
 		DORDANOR_WrapTransform w = f.AddComponent<DORDANOR_WrapTransform>();
 		w.deathTime = 15;
-		w.spawnPoolName = "FX";
-		fx[inName] = f;
+		w.spawnPoolName = inPool;
+		fx[inPool + "_" + inName] = f;
 		return f;
 	}
 

@@ -19,8 +19,9 @@ public static class Managers
 		GameObject root = Kit.Obj("Managers", null);
 		Transform t = root.transform;
 
-		Kit.Add<FigGame>("FigGame", t);
+		// Input is read first in the game's frame: FigInputManager updates before FigGame.
 		Kit.Add<FigInputManager>("FigInputManager", t);
+		Kit.Add<FigGame>("FigGame", t);
 		Kit.Add<FingerGestures>("FingerGestures", t);
 		Kit.Add<FigScreenShot>("FigScreenShot", t);
 		FigKeyLogger keyLogger = Kit.Add<FigKeyLogger>("FigKeyLogger", t);

@@ -77,10 +77,17 @@ public class DORDANOR_ActorBase : DORDANOR_WrapTransform
 			Destroy(gameObject);
 	}
 
+	/// <summary>
+	/// Back from its pool with no hits from its last life: a hit that removed it was never seen by
+	/// its state machine, which clears them only after it runs.
+	/// </summary>
 	public override void OnSpawned()
 	{
 		base.OnSpawned();
 		damage = 0;
+		DORDANOR_ActorBaseFSM fsm = GetComponent<DORDANOR_ActorBaseFSM>();
+		if (fsm != null)
+			fsm.PostFSMUpdate();
 	}
 
 	public override void PumpUpdate(float deltaTime)

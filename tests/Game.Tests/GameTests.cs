@@ -154,6 +154,11 @@ public class GameTests : TestBase
 		Assert.True(Worm.health < health);
 		Assert.False(r.gameObject.activeSelf);
 		Assert.Same(r, PoolManager.Pools["Hazards"].Spawn(rocks.prefab.transform, Vector3.zero, Quaternion.identity));
+		DORDANOR_ActorBaseFSM critter = DORDANOR_Spawner.instance.progressions[0].levels[0].spawnerObjects[0].prefab.GetComponent<DORDANOR_ActorBaseFSM>();
+		Transform blood = PoolManager.Pools["BloodFX"].Spawn(critter.bloodExplodePrefab.transform, Vector3.zero, Quaternion.identity);
+		Do("frames 20");
+		Assert.False(blood.gameObject.activeSelf);
+		Assert.Same(blood, PoolManager.Pools["BloodFX"].Spawn(critter.bloodExplodePrefab.transform, Vector3.zero, Quaternion.identity));
 		// Clouds at High quality: the scene's four, divided by the quality value 1.
 		Assert.Equal(4, PoolManager.Pools["Background"].spawned.Count);
 	}
@@ -353,6 +358,25 @@ public class GameTests : TestBase
 		spawner.bonusModeTimer = 5;
 		Do("frames 80");
 		Assert.Contains("Retry", Screen().Split('\n')[1]);
+	}
+
+	[Fact]
+	public void ACritterKilledBySpitComesBackFromItsPoolAlive()
+	{
+		Play();
+		DORDANOR_ActorBase human = Critter(new Vector3(Worm.posX + 300, 8, 0));
+		GameObject spit = new GameObject("Spit") { tag = "WojiraSpit1" };
+		spit.AddComponent<BoxCollider>().isTrigger = true;
+		spit.AddComponent<Rigidbody>().isKinematic = true;
+		spit.transform.position = human.transform.position;
+		Do("frames 1");
+		Assert.False(human.gameObject.activeSelf);
+		Object.Destroy(spit);
+
+		Assert.Same(human, Critter(new Vector3(Worm.posX + 600, 8, 0)));
+		Do("frames 2");
+		Assert.True(human != null && human.gameObject.activeSelf);
+		Assert.False(Logged("INSTANT EXPLODE DEATH"));
 	}
 
 	[Fact]
