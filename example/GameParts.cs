@@ -4,7 +4,7 @@ using UnityEngine;
 
 public static partial class GameScene
 {
-	static FigMenu pauseMenu;
+	static DORDANOR_MenuPause pauseMenu;
 
 	static FigSprite Part(string inName, Transform inParent, params string[] inAnims)
 	{

@@ -216,6 +216,7 @@ public static partial class GameScene
 
 		// HUD, controls and menus
 		DORDANOR_HUDManager hudManager = Hud(hud, menus, player, playerPool);
+		pauseMenu.eggObj = egg;
 
 		// Cutscenes
 		DORDANOR_CutsceneControl cs = Kit.Add<DORDANOR_CutsceneControl>("CutsceneControl", null);

@@ -275,6 +275,12 @@ public class GameTests : TestBase
 	[Fact]
 	public void G10_GoingToTheBackgroundSavesAndShowsThePauseMenu()
 	{
+		StartGame();
+		Do("tap Menu_Mode", "tap Option_TimeAttack", "frames 3", "app pause", "app resume");
+		Assert.Contains("menus: Pause", Screen());
+		Do("tap UnpauseAndHide");
+		Assert.DoesNotContain("Pause", Screen().Split('\n')[1]);
+
 		Play();
 		File.Delete(Path.Combine(dataDir, "DORDANOR_Sync.sav"));
 		Do("app pause");
