@@ -122,6 +122,22 @@ public static partial class GameScene
 		return new DORDANOR_SpawnerLevel { humansBeforeGrow = inHumans, spawnerObjects = inObjects };
 	}
 
+	static DORDANOR_SpawnerLevel Grants(DORDANOR_SpawnerLevel inLevel, DORDANOR_SpawnerPowerUp inPowerUp)
+	{
+		inLevel.powerUp = inPowerUp;
+		return inLevel;
+	}
+
+	/// <summary>A pickup or underground object, spawned from and back to "Hazards".</summary>
+	static GameObject Pickup<T>(string inName, string inTag = "Pickup") where T : DORDANOR_WrapTransform
+	{
+		GameObject p = Prefab(inName);
+		Kit.SetAnims(p.AddComponent<FigSprite>(), "Idle");
+		Trigger(p, 24, 24, inTag);
+		p.AddComponent<T>().spawnPoolName = "Hazards";
+		return p;
+	}
+
 	public static void Build()
 	{
 		fx = new Dictionary<string, GameObject>();
@@ -173,14 +189,9 @@ public static partial class GameScene
 		// Critters, hazards and the spawner's levels
 		GameObject human = Critter("Human", 1.5f, 100, 1);
 		GameObject cow = Critter("Cow", 1f, 50, 1);
-		GameObject rock = Prefab("UndergroundRock");
-		Kit.SetAnims(rock.AddComponent<FigSprite>(), "Idle");
-		Trigger(rock, 24, 24, "Rock");
-		rock.AddComponent<DORDANOR_UndergroundRocks>().spawnPoolName = "Hazards";
-		GameObject clock = Prefab("TimeClock");
-		Kit.SetAnims(clock.AddComponent<FigSprite>(), "Idle");
-		Trigger(clock, 24, 24, "Pickup");
-		clock.AddComponent<DORDANOR_TimeClock>().spawnPoolName = "Hazards";
+		GameObject rock = Pickup<DORDANOR_UndergroundRocks>("UndergroundRock", "Rock");
+		GameObject clock = Pickup<DORDANOR_TimeClock>("TimeClock");
+		GameObject crystal = Pickup<DORDANOR_EMPCrystal>("EMPCrystal");
 
 		DORDANOR_Spawner spawner = Kit.Add<DORDANOR_Spawner>("Spawner", null, 0, 0, false);
 		spawner.critterGroup = Kit.Obj("Critters", null).transform;
@@ -188,16 +199,21 @@ public static partial class GameScene
 		spawner.progressions = new[] {
 			new DORDANOR_SpawnerProgression { name = "Standard_Adventure", levels = new[] {
 				Level(5, Spawns(human, "Critters", 4, 45, 8)),
-				Level(8, Spawns(human, "Critters", 5, 40, 8), Spawns(rock, "Hazards", 2, 120, -150, true)),
-				Level(10, Spawns(human, "Critters", 6, 35, 8), Spawns(cow, "Critters", 2, 90, 8)),
-				new DORDANOR_SpawnerLevel { bonusMode = true, bonusTime = 900, humansBeforeGrow = 12, spawnerObjects = new[] { Spawns(human, "Critters", 8, 20, 8) } },
+				Grants(Level(8, Spawns(human, "Critters", 5, 40, 8), Spawns(rock, "Hazards", 2, 120, -150, true)),
+					new DORDANOR_SpawnerPowerUp { name = "Fireball", description = "Spit fireballs that burn what they hit.", instructions = "Press A in the air to spit.", spitFireball = true }),
+				Grants(Level(10, Spawns(human, "Critters", 6, 35, 8), Spawns(cow, "Critters", 2, 90, 8), Spawns(crystal, "Hazards", 1, 240, -100, true)),
+					new DORDANOR_SpawnerPowerUp { name = "EMP", description = "Purple crystals charge your tail gems.", instructions = "Press B for an EMP; in the air, ice spikes.", empLevel = 1, tailGemsMax = 2, iceSpikeLevel = 1 }),
+				Grants(new DORDANOR_SpawnerLevel { bonusMode = true, bonusTime = 900, humansBeforeGrow = 12, spawnerObjects = new[] { Spawns(human, "Critters", 8, 20, 8), Spawns(crystal, "Hazards", 2, 120, -100, true) } },
+					new DORDANOR_SpawnerPowerUp { name = "Triple Fireball", description = "Three fireballs at once, and a gem charged twice fires a freeze beam.", instructions = "Press A in the air; B in the air with an overcharged gem.", spitFireballX3 = true, freezeBeamEarned = true, tailGemsMax = 3 }),
 				new DORDANOR_SpawnerLevel { bossMode = true, humansBeforeGrow = 99, spawnerObjects = new DORDANOR_SpawnerObject[0] } } },
 			new DORDANOR_SpawnerProgression { name = "Standard_Demo", levels = new[] {
 				Level(5, Spawns(human, "Critters", 4, 45, 8)),
-				Level(8, Spawns(human, "Critters", 5, 40, 8), Spawns(rock, "Hazards", 2, 120, -150, true)) } },
+				Grants(Level(8, Spawns(human, "Critters", 5, 40, 8), Spawns(rock, "Hazards", 2, 120, -150, true)),
+					new DORDANOR_SpawnerPowerUp { name = "Acid Spit", description = "Spit acid at anything that moves.", instructions = "Press A in the air to spit.", spitAcid = true }) } },
 			new DORDANOR_SpawnerProgression { name = "Standard_TimeAttack", levels = new[] {
 				new DORDANOR_SpawnerLevel { bonusTime = 1800, humansBeforeGrow = 8, spawnerObjects = new[] { Spawns(human, "Critters", 6, 30, 8), Spawns(clock, "Hazards", 1, 300, -100, true) } },
-				new DORDANOR_SpawnerLevel { bonusTime = 1800, humansBeforeGrow = 12, spawnerObjects = new[] { Spawns(human, "Critters", 8, 25, 8), Spawns(cow, "Critters", 3, 60, 8), Spawns(clock, "Hazards", 1, 300, -100, true) } } } } };
+				Grants(new DORDANOR_SpawnerLevel { bonusTime = 1800, humansBeforeGrow = 12, spawnerObjects = new[] { Spawns(human, "Critters", 8, 25, 8), Spawns(cow, "Critters", 3, 60, 8), Spawns(clock, "Hazards", 1, 300, -100, true) } },
+					new DORDANOR_SpawnerPowerUp { name = "Fire Spit", description = "Spit fire at anything that moves.", instructions = "Press A in the air to spit.", spitFire = true }) } } };
 
 		// The egg
 		GameObject egg = Kit.Obj("Egg", null, 0, 20, false);

@@ -1,8 +1,29 @@
 using UnityEngine;
 
 /// <summary>
-/// One level of a progression: what spawns, how many humans the worm eats to grow, and whether it
-/// is the boss or a timed bonus level (bonusTime in frames at 30 a second).
+/// A power-up that a level hands out: the weapons it grants or raises in DORDANOR_DataManager, and
+/// the popup's name, description and instructions. One with no name grants nothing.
+/// </summary>
+[System.Serializable]
+public class DORDANOR_SpawnerPowerUp
+{
+	public string name;
+	public string description;
+	public string instructions;
+	public bool spitFireball;
+	public bool spitFireballX3;
+	public bool spitFire;
+	public bool spitAcid;
+	public bool freezeBeamEarned;
+	public int empLevel;
+	public int tailGemsMax;
+	public int iceSpikeLevel;
+}
+
+/// <summary>
+/// One level of a progression: what spawns, how many humans the worm eats to grow, whether it
+/// is the boss or a timed bonus level (bonusTime in frames at 30 a second), and the power-up that
+/// reaching it grants.
 /// </summary>
 [System.Serializable]
 public class DORDANOR_SpawnerLevel
@@ -12,6 +33,7 @@ public class DORDANOR_SpawnerLevel
 	public bool bonusMode;
 	public float bonusTime = 1800;
 	public DORDANOR_SpawnerObject[] spawnerObjects;
+	public DORDANOR_SpawnerPowerUp powerUp;
 }
 
 /// <summary>
@@ -28,7 +50,8 @@ public class DORDANOR_SpawnerProgression
 /// Runs the progression that DORDANOR_DataManager names, from the saved level: spawns its objects
 /// under critterGroup and bulletGroup, sets how many humans the worm eats to grow, tells the HUD the
 /// level's count mode, counts down the bonus and time attack timer (in frames; at zero the run
-/// ends), starts the boss on the boss level and shows the sales screen past the end of the demo. The worm's growth moves it to the next level.
+/// ends), starts the boss on the boss level and shows the sales screen past the end of the demo. The worm's growth moves it to the next level,
+/// which grants that level's power-up.
 /// </summary>
 public class DORDANOR_Spawner : MonoBehaviour
 {
@@ -109,11 +132,30 @@ public class DORDANOR_Spawner : MonoBehaviour
 		if (cLevel < progression.levels.Length)
 		{
 			SetLevel(cLevel + 1);
+			if (level.powerUp != null && !string.IsNullOrEmpty(level.powerUp.name))
+				GrantPowerUp(level.powerUp);
 		}
 		else if (progression.name == "Standard_Demo")
 		{
 			DORDANOR_HUDManager.instance.saleScreen.Show();
 		}
+	}
+
+	/// <summary>
+	/// Grants the power-up in DORDANOR_DataManager and shows its popup, which saves the game.
+	/// </summary>
+	void GrantPowerUp(DORDANOR_SpawnerPowerUp inPowerUp)
+	{
+		DORDANOR_DataManager data = DORDANOR_DataManager.instance;
+		data.spitFireball |= inPowerUp.spitFireball;
+		data.spitFireballX3 |= inPowerUp.spitFireballX3;
+		data.spitFire |= inPowerUp.spitFire;
+		data.spitAcid |= inPowerUp.spitAcid;
+		data.freezeBeamEarned |= inPowerUp.freezeBeamEarned;
+		data.empLevel = Mathf.Max(data.empLevel, inPowerUp.empLevel);
+		data.tailGemsMax = Mathf.Max(data.tailGemsMax, inPowerUp.tailGemsMax);
+		data.iceSpikeLevel = Mathf.Max(data.iceSpikeLevel, inPowerUp.iceSpikeLevel);
+		DORDANOR_HUDManager.instance.ShowUpgradeMenuWithText(inPowerUp.name, inPowerUp.description, inPowerUp.instructions);
 	}
 
 	void Update()

@@ -114,10 +114,17 @@ public class GameTests : TestBase
 	}
 
 	[Fact]
-	public void G5_SpitFliesFromThePoolAndHurtsActors()
+	public void G5_ALevelGrantsASpitThatFliesFromThePoolAndHurtsActors()
 	{
-		Play();
-		DORDANOR_DataManager.instance.spitFireball = true;
+		Play("Option_Adventure");
+		Worm.humansCurrent = 5;
+		Do("frames 1");
+		DORDANOR_DataManager data = DORDANOR_DataManager.instance;
+		Assert.True(data.spitAcid);
+		data.spitAcid = false;
+		data.Load();
+		Assert.True(data.spitAcid);
+		Do("frames 31", "tap UnpauseAndHide");
 		Worm.Spit();
 		Transform spit = PoolManager.Pools["Spit"].spawned[0];
 		Vector3 from = spit.position;
@@ -141,6 +148,10 @@ public class GameTests : TestBase
 		Assert.True(Logged("Audio: play Worm - EMP"));
 		Assert.False(Worm.tailGems[0].isCharged);
 		Assert.True(near.transform.position.y > Worm.transform.position.y);
+		DORDANOR_SpawnerObject crystals = DORDANOR_Spawner.instance.progressions[0].levels[2].spawnerObjects[2];
+		PoolManager.Pools["Hazards"].Spawn(crystals.prefab.transform, GameObject.Find("Mouth").transform.position, Quaternion.identity);
+		Do("frames 1");
+		Assert.True(Worm.tailGems[0].isCharged);
 	}
 
 	[Fact]
@@ -227,11 +238,12 @@ public class GameTests : TestBase
 	}
 
 	[Fact]
-	public void G8_ThePowerUpPopupWaitsForItsButton()
+	public void G8_ReachingAPowerUpLevelShowsThePopupUntilItsButton()
 	{
-		Play();
-		DORDANOR_HUDManager.instance.ShowUpgradeMenuWithText("Fireball", "Spit fire", "Press A");
+		Play("Option_Adventure");
+		Worm.humansCurrent = 5;
 		Do("frames 1");
+		Assert.Contains("PowerUp/Name: Acid Spit", Screen());
 		Assert.True(FigGame.paused);
 		Assert.Null(Program.FindButton("UnpauseAndHide"));
 		Do("frames 31", "tap UnpauseAndHide");
