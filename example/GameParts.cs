@@ -15,6 +15,8 @@ public static partial class GameScene
 	{
 		GameObject worm = Kit.Obj("Wojira", null, 0, 60, false);
 		DORDANOR_Player p = worm.AddComponent<DORDANOR_Player>();
+		// The worm's body: what the robot's eye beams hurt.
+		Trigger(worm, 24, 24, "Player");
 		p.headSprite = Part("Head", worm.transform, "Idle", "Open Mouth", "Shoot");
 		GameObject mouth = Kit.Obj("Mouth", worm.transform);
 		Trigger(mouth, 24, 24, "WojiraMouth");
@@ -261,28 +263,40 @@ public static partial class GameScene
 		return end;
 	}
 
+	/// <summary>The robot's clips and the events on them: attacks, the retaliation, the Santa stage and the death.</summary>
+	static readonly string[][] robotClips = {
+		new[] { "Intro", "5" }, new[] { "Idle", "2" },
+		new[] { "Attack", "2", "1", "SpawnRocks" },
+		new[] { "AttackBombs", "2", "1", "SpawnBombs" },
+		new[] { "AttackBeam", "3", "0.5", "BeamOn", "2.5", "BeamOff" },
+		new[] { "AttackSanta", "2", "0", "CloseSantaWP", "1", "SpawnRocks" },
+		new[] { "Retaliate", "2", "0.5", "ScreenShake", "1", "FireMissiles" },
+		new[] { "Death", "3", "0.5", "ScreenShake", "1", "FireHead" } };
+
 	/// <summary>The boss, with its animation clips, weakpoints, beams and attacks, run by its states.</summary>
 	static GameObject Robot(Transform inHud, DORDANOR_HUDManager inHudManager)
 	{
 		GameObject r = Kit.Obj("GiantRobot", null, 1200, 200, false);
 		GameObject parent = Kit.Obj("Parent", r.transform);
 		Animation anim = parent.AddComponent<Animation>();
-		foreach (string clip in new[] { "Intro", "Idle", "Attack", "Hurt", "Death" })
+		foreach (string[] clip in robotClips)
 		{
 			// The intro outlasts the 4 s boss intro, so the fight starts after it.
-			AnimationClip c = new AnimationClip { name = clip, length = clip == "Intro" ? 5 : 2 };
-			if (clip == "Attack") c.events.Add(new AnimationEvent { time = 1, functionName = "AnimEvent", parameter = "SpawnRocks" });
-			if (clip == "Death") c.events.Add(new AnimationEvent { time = 1, functionName = "AnimEvent", parameter = "FireHead" });
-			anim.AddClip(c, clip);
+			AnimationClip c = new AnimationClip { name = clip[0], length = float.Parse(clip[1]) };
+			for (int e = 2; e < clip.Length; e += 2)
+				c.events.Add(new AnimationEvent { time = float.Parse(clip[e]), functionName = "AnimEvent", parameter = clip[e + 1] });
+			anim.AddClip(c, clip[0]);
 		}
 		DORDANOR_GiantRobot robot = r.AddComponent<DORDANOR_GiantRobot>();
+		r.AddComponent<DORDANOR_ActorBaseFSM>();
 		parent.AddComponent<DORDANOR_GiantRobot_AnimEvents>().robot = robot;
 		robot.soundNode = Kit.Obj("SoundNode", r.transform).transform;
 		robot.endScreen = null;
 		GameObject[] wps = new GameObject[9];
 		for (int i = 0; i < 9; ++i)
 		{
-			GameObject wp = Kit.Obj("WeakPoint" + (i / 3 + 1) + (i % 3 + 1), r.transform, -100 + 100 * (i % 3), -100 + 60 * (i / 3));
+			// Rows at y 70, 110 and 150: within a leap of a worm at its starting length.
+			GameObject wp = Kit.Obj("WeakPoint" + (i / 3 + 1) + (i % 3 + 1), r.transform, -100 + 100 * (i % 3), -130 + 40 * (i / 3));
 			Kit.SetAnims(wp.AddComponent<FigSprite>(), "Start", "Open", "Close");
 			Trigger(wp, 40, 40, "WeakPoint");
 			DORDANOR_Weakpoints w = wp.AddComponent<DORDANOR_Weakpoints>();
@@ -296,53 +310,74 @@ public static partial class GameScene
 		robot.stage3WP01 = wps[6]; robot.stage3WP02 = wps[7]; robot.stage3WP03 = wps[8];
 		foreach (string eye in new[] { "BeamEyeL", "BeamEyeR" })
 		{
+			// The eyes sit outside the weakpoints' columns and beam straight down at the worm.
 			FigSprite beam = Part(eye, r.transform);
+			beam.transform.localPosition = new Vector3(eye == "BeamEyeL" ? -250 : 250, 150, 0);
+			beam.transform.eulerAngles = new Vector3(0, 0, 180);
 			DORDANOR_Beam b = beam.gameObject.AddComponent<DORDANOR_Beam>();
 			b.spriteSplash = Part("Splash", beam.transform);
+			Trigger(beam.gameObject, 20, 400).center = new Vector3(0, 200, 0);
+			beam.gameObject.AddComponent<Rigidbody>().isKinematic = true;
 			if (eye == "BeamEyeL") robot.beamEyeL = beam.gameObject; else robot.beamEyeR = beam.gameObject;
 		}
 		robot.missileSpawnLoc = Kit.Obj("MissileSpawn", r.transform).transform;
-		robot.missile = Hazard<DORDANOR_GiantRobot_RockMissiles>("Missile");
+		robot.missile = Hazard<DORDANOR_GiantRobot_RockMissiles>("Missile", 8);
 		robot.missileArray = new[] { Kit.Obj("Missile1", robot.missileSpawnLoc), Kit.Obj("Missile2", robot.missileSpawnLoc) };
+		robot.missileArray[0].transform.eulerAngles = new Vector3(0, 0, 195);
+		robot.missileArray[1].transform.eulerAngles = new Vector3(0, 0, 215);
 		robot.missileSpawnDelay = 0.5f;
-		robot.rock = Hazard<DORDANOR_GiantRobot_RockMissiles>("Rock");
+		robot.rock = Hazard<DORDANOR_GiantRobot_RockMissiles>("Rock", 6);
 		robot.rocksSpawn = Kit.Obj("RocksSpawn", r.transform, 0, 300).transform;
+		robot.rocksSpawn.eulerAngles = new Vector3(0, 0, 270);
 		robot.rockCount = 3; robot.rockSpawnDelay = 0.5f;
-		robot.bouncyBomb = Hazard<DORDANOR_GiantRobot_BouncyMines>("BouncyBomb");
-		robot.bouncyBomb.AddComponent<Rigidbody>();
-		robot.bombSpawn = Kit.Obj("BombSpawn", r.transform).transform;
+		// Mines fly by their rigidbody, pushed once along their right axis (units a second).
+		robot.bouncyBomb = Hazard<DORDANOR_GiantRobot_BouncyMines>("BouncyBomb", 300);
+		robot.bouncyBomb.AddComponent<Rigidbody>().useGravity = false;
+		robot.bombSpawn = Kit.Obj("BombSpawn", r.transform, -250, 0).transform;
+		robot.bombSpawn.eulerAngles = new Vector3(0, 0, 200);
 		robot.bombCount = 3; robot.bombSpawnDelay = 0.5f;
-		robot.santaHead = Hazard<DORDANOR_SantaHead>("SantaHead");
+		robot.santaHead = Hazard<DORDANOR_SantaHead>("SantaHead", 6);
 		robot.headSpawn = Kit.Obj("HeadSpawn", r.transform, 0, 150).transform;
+		robot.headSpawn.eulerAngles = new Vector3(0, 0, 180);
 		robot.screenShakeMaxSpeed = 24; robot.screenShakeMinSpeed = 8; robot.cameraShakeDelay = 1; robot.shakeSpeed = 1;
 
+		// Each stage attacks with its clip, then idles with its weakpoints open; every third attack
+		// it retaliates with closed weakpoints. A stage ends when its weakpoints are gone.
 		FigStateMachine m = r.AddComponent<FigStateMachine>();
 		m.startState = "Intro";
 		FigStateMachineState intro = new FigStateMachineState { name = "Intro" };
 		intro.enterActions.Add(Call("Play Animation", V("AnimationName", "Intro")));
 		intro.transitions.Add(When("Animation Finished", "Stage1", V("AnimationName", "Intro")));
 		m.states.Add(intro);
+		string[] attacks = { "Attack", "AttackBombs", "AttackBeam", "AttackSanta" };
 		for (int stage = 1; stage <= 4; ++stage)
 		{
 			string next = stage < 4 ? "Stage" + (stage + 1) : "Dead";
+			string clip = attacks[stage - 1];
 			FigStateMachineState s = new FigStateMachineState { name = "Stage" + stage };
 			s.enterActions.Add(Call("Stage" + stage + "Init"));
 			s.enterActions.Add(Call("Weakpoints Open"));
-			s.enterActions.Add(Call("Play Animation", V("AnimationName", "Attack")));
-			s.transitions.Add(When("Weak Point Check", next));
-			s.transitions.Add(When("Is Retaliation", "Retaliate" + stage));
+			s.enterActions.Add(Call("Play Animation", V("AnimationName", clip)));
+			s.transitions.Add(When("Animation Finished", "Idle" + stage, V("AnimationName", clip)));
 			m.states.Add(s);
+			FigStateMachineState attack = new FigStateMachineState { name = "Attack" + stage };
+			attack.enterActions.Add(Call("Play Animation", V("AnimationName", clip)));
+			attack.transitions.Add(When("Animation Finished", "Idle" + stage, V("AnimationName", clip)));
+			m.states.Add(attack);
+			FigStateMachineState idle = new FigStateMachineState { name = "Idle" + stage };
+			idle.enterActions.Add(Call("Weakpoints Open"));
+			idle.enterActions.Add(Call("Play Animation", V("AnimationName", "Idle")));
+			idle.transitions.Add(When("Weak Point Check", next));
+			idle.transitions.Add(When("Is Retaliation", "Retaliate" + stage));
+			idle.transitions.Add(When("Timer", "Attack" + stage, V("Delay", 2f)));
+			m.states.Add(idle);
 			FigStateMachineState ret = new FigStateMachineState { name = "Retaliate" + stage };
 			ret.enterActions.Add(Call("Weakpoints Close"));
 			ret.enterActions.Add(Call("Spawn Missiles"));
 			ret.enterActions.Add(Call("Set Retaliation Complete"));
-			ret.transitions.Add(When("Timer", "Reopen" + stage, V("Delay", 2f)));
+			ret.enterActions.Add(Call("Play Animation", V("AnimationName", "Retaliate")));
+			ret.transitions.Add(When("Animation Finished", "Idle" + stage, V("AnimationName", "Retaliate")));
 			m.states.Add(ret);
-			FigStateMachineState reopen = new FigStateMachineState { name = "Reopen" + stage };
-			reopen.enterActions.Add(Call("Weakpoints Open"));
-			reopen.transitions.Add(When("Weak Point Check", next));
-			reopen.transitions.Add(When("Is Retaliation", "Retaliate" + stage));
-			m.states.Add(reopen);
 		}
 		FigStateMachineState dead = new FigStateMachineState { name = "Dead" };
 		dead.enterActions.Add(Call("Dead Start"));
@@ -355,7 +390,8 @@ public static partial class GameScene
 		return r;
 	}
 
-	static GameObject Hazard<T>(string inName) where T : DORDANOR_WrapTransform
+	/// <summary>A robot attack that flies by its speed along the rotation it is spawned with.</summary>
+	static GameObject Hazard<T>(string inName, float inSpeed) where T : DORDANOR_WrapTransform
 	{
 		GameObject h = Prefab(inName);
 		Kit.SetAnims(h.AddComponent<FigSprite>(), "Idle");
@@ -363,6 +399,9 @@ public static partial class GameScene
 		T w = h.AddComponent<T>();
 		w.spawnPoolName = "Bullet";
 		w.deathTime = 150;
+		w.speed = inSpeed;
+		// No easing toward xSpeed and ySpeed: the velocity is the heading's.
+		w.acceleration = 0;
 		return h;
 	}
 }

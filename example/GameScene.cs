@@ -205,7 +205,7 @@ public static partial class GameScene
 					new DORDANOR_SpawnerPowerUp { name = "EMP", description = "Purple crystals charge your tail gems.", instructions = "Press B for an EMP; in the air, ice spikes.", empLevel = 1, tailGemsMax = 2, iceSpikeLevel = 1 }),
 				Grants(new DORDANOR_SpawnerLevel { bonusMode = true, bonusTime = 900, humansBeforeGrow = 12, spawnerObjects = new[] { Spawns(human, "Critters", 8, 20, 8), Spawns(crystal, "Hazards", 2, 120, -100, true) } },
 					new DORDANOR_SpawnerPowerUp { name = "Triple Fireball", description = "Three fireballs at once, and a gem charged twice fires a freeze beam.", instructions = "Press A in the air; B in the air with an overcharged gem.", spitFireballX3 = true, freezeBeamEarned = true, tailGemsMax = 3 }),
-				new DORDANOR_SpawnerLevel { bossMode = true, humansBeforeGrow = 99, spawnerObjects = new DORDANOR_SpawnerObject[0] } } },
+				new DORDANOR_SpawnerLevel { bossMode = true, humansBeforeGrow = 99, spawnerObjects = new[] { Spawns(human, "Critters", 4, 60, 8) } } } },
 			new DORDANOR_SpawnerProgression { name = "Standard_Demo", levels = new[] {
 				Level(5, Spawns(human, "Critters", 4, 45, 8)),
 				Grants(Level(8, Spawns(human, "Critters", 5, 40, 8), Spawns(rock, "Hazards", 2, 120, -150, true)),

@@ -57,14 +57,14 @@ namespace PathologicalGames
 			inst.rotation = rot;
 			spawned.Add(inst);
 			inst.gameObject.SetActive(true);
-			inst.gameObject.SendMessage("OnSpawned");
+			inst.gameObject.SendMessage("OnSpawned", SendMessageOptions.DontRequireReceiver);
 			return inst;
 		}
 
 		public void Despawn(Transform instance)
 		{
 			if (!spawned.Remove(instance)) return;
-			instance.gameObject.SendMessage("OnDespawned");
+			instance.gameObject.SendMessage("OnDespawned", SendMessageOptions.DontRequireReceiver);
 			instance.gameObject.SetActive(false);
 			despawned.Add(instance);
 		}

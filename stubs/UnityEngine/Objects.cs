@@ -160,10 +160,10 @@ namespace UnityEngine
 			return c;
 		}
 
-		/// <summary>As in Unity, a message that no script receives is logged as an error.</summary>
-		public void SendMessage(string methodName)
+		/// <summary>As in Unity, a message that no script receives is logged as an error unless it need not be received.</summary>
+		public void SendMessage(string methodName, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
-			bool received = false;
+			bool received = options == SendMessageOptions.DontRequireReceiver;
 			foreach (Component c in components.ToArray())
 				if (c is MonoBehaviour && Engine.HasMethod(c, methodName, 0))
 				{
@@ -180,6 +180,8 @@ namespace UnityEngine
 			return null;
 		}
 	}
+
+	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
 	public class Transform : Component, IEnumerable
 	{

@@ -175,7 +175,7 @@ public class GameTests : TestBase
 	}
 
 	[Fact]
-	public void G7_TheBossGoesThroughItsStagesAndItsDeathEndsTheGame()
+	public void G7_TheBossIsBeatenThroughItsWeakpointsItsAttacksHurtAndItsDeathEndsTheGame()
 	{
 		StartGame();
 		Restart(d => { d.level = 5; d.isDemoMode = false; });
@@ -188,14 +188,48 @@ public class GameTests : TestBase
 		Assert.Equal(1, robot.Stage);
 		Assert.Contains("camera: target Wojira", Screen());
 		Assert.True(Logged("Audio: play BGM - Boss Fight"));
-		for (int stage = 2; stage <= 4; ++stage)
+
+		// The first attack's rocks fall, and one that reaches the worm hurts it.
+		Do("frames 45");
+		Transform rock = PoolManager.Pools["Bullet"].spawned[0];
+		float rockY = rock.position.y;
+		Do("frames 1");
+		Assert.True(rock.position.y < rockY);
+		int health = Worm.health;
+		rock.position = GameObject.Find("Mouth").transform.position;
+		Do("frames 1");
+		Assert.True(Worm.health < health);
+		// Its third attack brings a retaliation, after which its weakpoints open again.
+		Worm.health = 100;
+		Do("frames 320");
+		Assert.True(Logged("FIRE!"));
+
+		// Spit on each open weakpoint, fed between hits, until the robot is down: every weakpoint
+		// sits within a leap of the worm at its starting length.
+		GameObject spit = new GameObject("Spit") { tag = "WojiraSpit1" };
+		spit.AddComponent<BoxCollider>().isTrigger = true;
+		spit.AddComponent<Rigidbody>().isKinematic = true;
+		for (int i = 0; i < 3000 && !(robot.Stage == 4 && robot.weakpoints <= 0); ++i)
 		{
-			for (int i = robot.weakpoints; i > 0; --i) robot.SubtrackWeakpoint();
-			Do("frames 2");
-			Assert.Equal(stage, robot.Stage);
+			Worm.health = 50;
+			foreach (GameObject wp in new[] { robot.currentWeakpoint01, robot.currentWeakpoint02, robot.currentWeakpoint03 })
+			{
+				if (wp == null || !wp.activeInHierarchy || wp.GetComponent<DORDANOR_Weakpoints>().isClosed) continue;
+				Assert.True(wp.collider.bounds.min.y < 160);
+				spit.transform.position = wp.transform.position;
+				Do("frames 1");
+				spit.transform.position = Vector3.zero;
+			}
+			Do("frames 1");
 		}
-		robot.SubtrackWeakpoint();
-		Do("frames 40");
+		Assert.Equal(4, robot.Stage);
+		foreach (string attack in new[] { "TURN ON THE LASERS!!!", "TURN OFF THE LASERS!!!", "Close WP" })
+			Assert.True(Logged(attack), attack);
+		bool bombs = false;
+		foreach (Transform t in PoolManager.Pools["Bullet"].transform) bombs |= t.name.StartsWith("BouncyBomb");
+		Assert.True(bombs);
+
+		Do("frames 90");
 		Assert.Contains("camera: target SantaHead", Screen());
 		Do("frames 160");
 		Assert.Contains("EndText1: Conglaturation!!!", Screen());
