@@ -184,17 +184,45 @@ public static partial class GameScene
 		return f;
 	}
 
+	/// <summary>
+	/// One of the intro's people or its truck, standing in the world near the egg: the worm can eat
+	/// it or spit it to pieces, and its speech trigger speaks when it goes.
+	/// </summary>
+	static FigSprite IntroActor(string inName, Transform inParent, float inX, params string[] inAnims)
+	{
+		FigSprite s = Kit.Sprite(inName, inParent, inX, 8, inAnims);
+		Trigger(s.gameObject, 16, 24, "Critter");
+		s.gameObject.AddComponent<DORDANOR_ActorBase>().hp = 3;
+		return s;
+	}
+
 	/// <summary>The intro: a text sequence (skippable to the shoot sequence), then the egg.</summary>
 	static void Intro(DORDANOR_CutsceneControl inCS, GameObject inEgg)
 	{
+		Transform world = Kit.Obj("IntroWorld", null).transform;
+		FigSprite truck = IntroActor("Truck", world, -420);
+		truck.gameObject.AddComponent<DORDANOR_CSTruckSmoke>().locatorSmoke = Kit.Obj("SmokeLocator", truck.transform, -30, 0).transform;
+		truck.gameObject.AddComponent<DORDANOR_CSTruckSpeechTrigger>();
+		FigSprite hick = IntroActor("RedNeck1", world, -320, "Idle", "Walking", "Shoot:3!");
+		hick.gameObject.AddComponent<DORDANOR_CSHick1SpeechTrigger>();
+		hick.gameObject.AddComponent<DORDANOR_CSShootSound>().sprite = hick;
+		FigSprite thrower = IntroActor("RedNeck2", world, -220, "Idle", "ThrowCan:6!");
+		thrower.gameObject.AddComponent<DORDANOR_CSHick2SpeechTrigger>();
+		DORDANOR_CSTossCan toss = thrower.gameObject.AddComponent<DORDANOR_CSTossCan>();
+		toss.sprite = thrower;
+		toss.prefabCan = Prefab("Can");
+		Kit.SetAnims(toss.prefabCan.AddComponent<FigSprite>(), "Idle");
+		DORDANOR_WrapTransform can = toss.prefabCan.AddComponent<DORDANOR_WrapTransform>();
+		can.gravity = -0.1f;
+		can.deathTime = 90;
+
 		GameObject textGroup = Kit.Obj("IntroTextGroup", null, 0, 0, false);
 		inCS.csClassicIntroTextGroup = textGroup;
 		USSequencer text = Kit.Add<USSequencer>("IntroTextSequence", textGroup.transform);
 		text.Duration = 8;
 		inCS.csClassicIntroTextSequence = text;
 		FigSpriteLabel story = Kit.Label("Story", textGroup.transform, "", 0, 100);
-		FigSprite hick = Kit.Sprite("Hick1", textGroup.transform, -100, 8, "Idle", "Walking", "Shoot");
-		Transform point = Kit.Obj("WalkPoint", textGroup.transform, 100, 8).transform;
+		Transform point = Kit.Obj("WalkPoint", textGroup.transform, -160, 8).transform;
 
 		DORDANOR_CSSetCamera camEvent = Event<DORDANOR_CSSetCamera>(text, 0, 2, hick.gameObject);
 		camEvent.zoom = 1.5f; camEvent.zoomTo = 2f;
@@ -211,6 +239,9 @@ public static partial class GameScene
 		sound.fxName = "Menu - Carousel";
 		sound.targetPosition = hick.transform;
 		Event<DORDANOR_CSFX>(text, 5, 0.5f, hick.gameObject).fxName = "Explosion";
+		DORDANOR_CSFigSpriteAnim throwAnim = Event<DORDANOR_CSFigSpriteAnim>(text, 5.5f, 1, thrower.gameObject);
+		throwAnim.startAnimName = "ThrowCan";
+		throwAnim.endAnimName = "Idle";
 		SkipAtEnd(text, hick.gameObject, inCS.buttonSkip);
 
 		GameObject shootGroup = Kit.Obj("IntroShootGroup", null, 0, 0, false);
@@ -218,13 +249,18 @@ public static partial class GameScene
 		USSequencer shoot = Kit.Add<USSequencer>("IntroShootSequence", shootGroup.transform);
 		shoot.Duration = 4;
 		inCS.csClassicIntroShootSequence = shoot;
-		FigSprite shooter = Kit.Sprite("Hick2", shootGroup.transform, 80, 8, "Idle", "Shoot");
-		DORDANOR_CSFigSpriteAnim shootAnim = Event<DORDANOR_CSFigSpriteAnim>(shoot, 0, 1, shooter.gameObject);
+		DORDANOR_CSFigSpriteAnim shootAnim = Event<DORDANOR_CSFigSpriteAnim>(shoot, 0, 1, hick.gameObject);
 		shootAnim.startAnimName = "Shoot";
 		shootAnim.endAnimName = "Idle";
 		Event<DORDANOR_CSSetCamera>(shoot, 0, 4, inEgg);
-		Event<DORDANOR_CSSpeechBubble>(shoot, 1, 2, shooter.gameObject).text = "Get it!";
-		SkipAtEnd(shoot, shooter.gameObject, inCS.buttonSkip);
+		Event<DORDANOR_CSSpeechBubble>(shoot, 1, 2, thrower.gameObject).text = "Get it!";
+		SkipAtEnd(shoot, thrower.gameObject, inCS.buttonSkip);
+		// The shot breaks the ground at the egg: half a second of explosions when the group turns on.
+		GameObject blast = Prefab("ExplosionFX");
+		FigSprite blastSprite = blast.AddComponent<FigSprite>();
+		Kit.SetAnims(blastSprite, "Explode:4!");
+		blast.AddComponent<DORDANOR_CSExplosion>().sprite = blastSprite;
+		Kit.Add<DORDANOR_CSSpawn>("GroundBlast", shootGroup.transform, 0, 0).prefabExplosion = blast;
 
 		GameObject endGroup = Kit.Obj("EndingGroup", null, 0, 0, false);
 		inCS.csClassicEndingGroup = endGroup;
@@ -259,8 +295,22 @@ public static partial class GameScene
 		foreach (FigSpriteLabel l in new[] { end.endText1, end.endText2, end.endText3 }) Tween(l.gameObject, "Fade");
 		end.bgButton = Kit.Button("Option_Exit", end.transform, 0, -150, "Exit", 900, 200);
 		end.loadingScreen = Kit.Obj("LoadingScreen", end.transform, 0, 0, false);
-		end.debrisSpawner = Kit.Obj("DebrisSpawner", end.transform);
+		// Earth chunks fly across the second page; the worm's own chunk comes once, after a second.
+		DORDANOR_CSDebrisSpawner debris = Kit.Add<DORDANOR_CSDebrisSpawner>("DebrisSpawner", end.transform);
+		debris.objList = new[] { EarthChunk("Chunk", 200, 30), EarthChunk("ChunkSmall", 260, -60) };
+		debris.mainObj = EarthChunk("WojiraChunk", 120, 10);
+		debris.objSpawnCount = 12; debris.objSpawnDelay = 0.4f; debris.mainObjDelay = 1;
+		end.debrisSpawner = debris.gameObject;
 		return end;
+	}
+
+	static GameObject EarthChunk(string inName, float inSpeed, float inSpin)
+	{
+		GameObject c = Prefab(inName);
+		Kit.SetAnims(c.AddComponent<FigSprite>(), "Idle");
+		DORDANOR_CSEarthChunk chunk = c.AddComponent<DORDANOR_CSEarthChunk>();
+		chunk.angle = 180; chunk.speed = inSpeed; chunk.spin = inSpin;
+		return c;
 	}
 
 	/// <summary>The robot's clips and the events on them: attacks, the retaliation, the Santa stage and the death.</summary>

@@ -60,13 +60,22 @@ public static partial class GameScene
 	static FigVar V(string inName, int inValue) { FigVar v = new FigVar(inValue); v.name = inName; return v; }
 	static FigVar V(string inName, string inValue) { FigVar v = new FigVar(inValue); v.name = inName; return v; }
 
-	/// <summary>A human or critter: walks, is hurt by spit, dies in blood; eaten by a bite.</summary>
-	static GameObject Critter(string inName, float inSpeed, int inScore, int inHuman)
+	/// <summary>
+	/// A human or critter: walks, is hurt by spit, dies in blood; eaten by a bite. A critter with a
+	/// body is hit on that child collider, which passes its hits to the actor.
+	/// </summary>
+	static GameObject Critter(string inName, float inSpeed, int inScore, int inHuman, bool inBody = false)
 	{
 		GameObject c = Prefab(inName);
 		Kit.SetAnims(c.AddComponent<FigSprite>(), "Idle", "Walking");
-		Trigger(c, 16, 24, "Critter");
 		DORDANOR_ActorBase actor = c.AddComponent<DORDANOR_ActorBase>();
+		if (inBody)
+		{
+			GameObject body = Kit.Obj("Body", c.transform, 0, 4);
+			Trigger(body, 32, 20, "Critter");
+			body.AddComponent<DORDANOR_ObjPassCollision>().parentObj = actor;
+		}
+		else Trigger(c, 16, 24, "Critter");
 		actor.scorePoints = inScore;
 		actor.humanPoints = inHuman;
 		actor.acceleration = 0.2f;
@@ -110,6 +119,15 @@ public static partial class GameScene
 		w.spawnPoolName = inPool;
 		fx[inPool + "_" + inName] = f;
 		return f;
+	}
+
+	static void Bouncer(DORDANOR_BounceCollider.BounceType inType, float inX, float inY, float inW, float inH)
+	{
+		GameObject bouncer = Kit.Obj(inType.ToString(), null, inX, inY);
+		Trigger(bouncer, inW, inH);
+		DORDANOR_BounceCollider b = bouncer.AddComponent<DORDANOR_BounceCollider>();
+		b.bounceType = inType;
+		b.bounceSpeed = 12;
 	}
 
 	static DORDANOR_SpawnerObject Spawns(GameObject inPrefab, string inPool, int inMax, float inDelay, float inY, bool inBullet = false)
@@ -188,7 +206,12 @@ public static partial class GameScene
 
 		// Critters, hazards and the spawner's levels
 		GameObject human = Critter("Human", 1.5f, 100, 1);
-		GameObject cow = Critter("Cow", 1f, 50, 1);
+		GameObject cow = Critter("Cow", 1f, 50, 1, true);
+
+		// The world's bouncers: a wall and a slab underground, and a bouncer in the air.
+		Bouncer(DORDANOR_BounceCollider.BounceType.HorizBump, 1800, -150, 40, 200);
+		Bouncer(DORDANOR_BounceCollider.BounceType.VertBump, 1300, -300, 200, 20);
+		Bouncer(DORDANOR_BounceCollider.BounceType.Bounce, 700, 120, 200, 20);
 		GameObject rock = Pickup<DORDANOR_UndergroundRocks>("UndergroundRock", "Rock");
 		GameObject clock = Pickup<DORDANOR_TimeClock>("TimeClock");
 		GameObject crystal = Pickup<DORDANOR_EMPCrystal>("EMPCrystal");

@@ -31,10 +31,10 @@ public class GameTests : TestBase
 		Do("tap Menu_Mode", "tap Option_Adventure", "frames 130");
 		string screen = Screen();
 		Assert.Contains("Story: Year 2013", screen);
-		Assert.Contains("camera: target Hick1", screen);
+		Assert.Contains("camera: target RedNeck1", screen);
 		Assert.Contains("Bubble/Text: Something is under the ground!", screen);
 		Assert.True(Logged("Audio: play BGM - Retry"));
-		Assert.Equal(GameObject.Find("WalkPoint").transform.position, GameObject.Find("Hick1").transform.position);
+		Assert.Equal(GameObject.Find("WalkPoint").transform.position, GameObject.Find("RedNeck1").transform.position);
 		Do("tap Skip");
 		Assert.True(DORDANOR_CutsceneControl.instance.csClassicIntroShootSequence.IsPlaying);
 		Do("tap Skip", "frames 1");
@@ -46,6 +46,10 @@ public class GameTests : TestBase
 		Do("tap Menu_Mode", "tap Option_Adventure", "frames 400");
 		Assert.Contains("camera: target Egg", Screen());
 		Assert.Null(Program.FindButton("Skip"));
+		// The intro's people stay in the world: one that goes makes the other speak.
+		Object.Destroy(GameObject.Find("RedNeck1"));
+		Do("frames 1");
+		Assert.Contains("Bubble/Text: It ate Cletus!", Screen());
 	}
 
 	[Fact]
@@ -172,6 +176,13 @@ public class GameTests : TestBase
 		Assert.Same(blood, PoolManager.Pools["BloodFX"].Spawn(critter.bloodExplodePrefab.transform, Vector3.zero, Quaternion.identity));
 		// Clouds at High quality: the scene's four, divided by the quality value 1.
 		Assert.Equal(4, PoolManager.Pools["Background"].spawned.Count);
+
+		// The bouncer in the air sends a falling worm back up.
+		Do("axis Vertical 1", "key Fire1", "frames 65");
+		Assert.True(Worm.airborne && Worm.direction > 180);
+		GameObject.Find("Bounce").transform.position = GameObject.Find("Mouth").transform.position;
+		Do("frames 1");
+		Assert.InRange(Worm.direction, 45f, 135f);
 	}
 
 	[Fact]
