@@ -50,8 +50,8 @@ public class DORDANOR_SpawnerProgression
 /// Runs the progression that DORDANOR_DataManager names, from the saved level: spawns its objects
 /// under critterGroup and bulletGroup, sets how many humans the worm eats to grow, tells the HUD the
 /// level's count mode, counts down the bonus and time attack timer (in frames; at zero the run
-/// ends), starts the boss on the boss level and shows the sales screen past the end of the demo. The worm's growth moves it to the next level,
-/// which grants that level's power-up.
+/// ends), starts the boss on the boss level and shows the sales screen past the end of the demo.
+/// The worm's growth moves it to the next level, which grants that level's power-up.
 /// </summary>
 public class DORDANOR_Spawner : MonoBehaviour
 {
