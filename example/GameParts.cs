@@ -351,7 +351,8 @@ public static partial class GameScene
 			Trigger(wp, 40, 40, "WeakPoint");
 			DORDANOR_Weakpoints w = wp.AddComponent<DORDANOR_Weakpoints>();
 			w.robot = r;
-			w.HP = 2;
+			// Two hits each (the second destroys it): all nine can go before the worm starves.
+			w.HP = 1;
 			w.hitDelay = 0.5f;
 			wps[i] = wp;
 		}

@@ -130,9 +130,9 @@ public static partial class GameScene
 		b.bounceSpeed = 12;
 	}
 
-	static DORDANOR_SpawnerObject Spawns(GameObject inPrefab, string inPool, int inMax, float inDelay, float inY, bool inBullet = false)
+	static DORDANOR_SpawnerObject Spawns(GameObject inPrefab, string inPool, int inMax, float inDelay, float inY, bool inBullet = false, float inDistance = 400)
 	{
-		return new DORDANOR_SpawnerObject { prefab = inPrefab, poolName = inPool, maxCount = inMax, spawnDelay = inDelay, y = inY, isBullet = inBullet };
+		return new DORDANOR_SpawnerObject { prefab = inPrefab, poolName = inPool, maxCount = inMax, spawnDelay = inDelay, y = inY, isBullet = inBullet, spawnDistance = inDistance };
 	}
 
 	static DORDANOR_SpawnerLevel Level(int inHumans, params DORDANOR_SpawnerObject[] inObjects)
@@ -228,7 +228,9 @@ public static partial class GameScene
 					new DORDANOR_SpawnerPowerUp { name = "EMP", description = "Purple crystals charge your tail gems.", instructions = "Press B for an EMP; in the air, ice spikes.", empLevel = 1, tailGemsMax = 2, iceSpikeLevel = 1 }),
 				Grants(new DORDANOR_SpawnerLevel { bonusMode = true, bonusTime = 900, humansBeforeGrow = 12, spawnerObjects = new[] { Spawns(human, "Critters", 8, 20, 8), Spawns(crystal, "Hazards", 2, 120, -100, true) } },
 					new DORDANOR_SpawnerPowerUp { name = "Triple Fireball", description = "Three fireballs at once, and a gem charged twice fires a freeze beam.", instructions = "Press A in the air; B in the air with an overcharged gem.", spitFireballX3 = true, freezeBeamEarned = true, tailGemsMax = 3 }),
-				new DORDANOR_SpawnerLevel { bossMode = true, humansBeforeGrow = 99, spawnerObjects = new[] { Spawns(human, "Critters", 4, 60, 8) } } } },
+				// The boss level's humans come close to the camera, under the weakpoints, so the worm
+				// can eat between its leaps at the robot.
+				new DORDANOR_SpawnerLevel { bossMode = true, humansBeforeGrow = 99, spawnerObjects = new[] { Spawns(human, "Critters", 6, 30, 8, false, 100) } } } },
 			new DORDANOR_SpawnerProgression { name = "Standard_Demo", levels = new[] {
 				Level(5, Spawns(human, "Critters", 4, 45, 8)),
 				Grants(Level(8, Spawns(human, "Critters", 5, 40, 8), Spawns(rock, "Hazards", 2, 120, -150, true)),
