@@ -41,7 +41,7 @@ namespace UnityEngine
 			rethrow = wasRethrow;
 			objects.Clear(); invokes.Clear(); coroutines.Clear(); destroyQueue.Clear(); later.Clear(); Physics.Reset();
 			pendingAwake = null; pendingLevel = null; errorCount = 0;
-			Time.Reset(); Input.Reset(); Application.Reset(); Debug.history.Clear();
+			Time.Reset(); Input.Reset(); Application.Reset(); Debug.history.Clear(); Random.seed = 1;
 		}
 
 		// ---- messages ----

@@ -226,7 +226,7 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Seedable: the start and the tests set seed for repeatable runs.</summary>
+	/// <summary>Seedable: Engine.Reset sets seed 1, so each fresh player repeats its run.</summary>
 	public class Random
 	{
 		static System.Random rng = new System.Random(1);
