@@ -108,8 +108,8 @@ public class DORDANOR_CSEndNuke : DORDANOR_WrapTransform
 	
     void OnTriggerEnter(Collider inCollider)
     {
-		// Only the first trigger deals damage; any collider triggers it.
-		if( hitWorm)
+		// Only the first touch of the worm's mouth deals damage; other colliders pass.
+		if( hitWorm || inCollider.tag != "WojiraMouth")
 		{
 			return;
 		}

@@ -39,8 +39,9 @@ public class DORDANOR_GiantRobot_BouncyMines : DORDANOR_WrapTransform {
 	
 	void OnTriggerEnter(Collider inCollider)
 	{
-		// Only the first contact per spawn hurts the player. OnSpawned clears the flag.
-		if(hitWorm)
+		// Only the first contact with the worm's mouth per spawn hurts the player. OnSpawned clears
+		// the flag.
+		if(hitWorm || inCollider.tag != "WojiraMouth")
 			return;
 		
 		hitWorm = true;

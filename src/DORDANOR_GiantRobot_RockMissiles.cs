@@ -45,8 +45,8 @@ public class DORDANOR_GiantRobot_RockMissiles : DORDANOR_WrapTransform {
 	
 	void OnTriggerEnter(Collider inCollider)
 	{
-		// Damage is dealt once per spawn.
-		if(hitWorm)
+		// Damage is dealt once per spawn, by the worm's mouth.
+		if(hitWorm || inCollider.tag != "WojiraMouth")
 			return;
 		
 		hitWorm = true;

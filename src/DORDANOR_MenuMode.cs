@@ -16,6 +16,9 @@ public class DORDANOR_MenuMode : FigMenu {
 	
 	public Transform backArrow;
 	
+	// The tablet layout moves the new-adventure button aside once, not on every Show.
+	bool newAdvShifted;
+	
 	public override void Show () {
 		
 		base.Show();
@@ -33,7 +36,8 @@ public class DORDANOR_MenuMode : FigMenu {
 		{
 			advText.text = "Continue";
 			newAdvButton.gameObject.SetActive(true);
-			if(FigPlatformManager.instance.isTablet) {
+			if(FigPlatformManager.instance.isTablet && !newAdvShifted) {
+				newAdvShifted = true;
 				newAdvButton.transform.position = new Vector3(newAdvButton.transform.position.x+14, newAdvButton.transform.position.y, newAdvButton.transform.position.z);
 			}
 		}else{

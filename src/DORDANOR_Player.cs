@@ -1196,12 +1196,11 @@ public class DORDANOR_Player : FigPumpObject
 		{
 			for (int i=0; i<HISTORYMAX; i++)
 			{
-				// 2560 + posX - 2560 equals posX, so the history shifts by posX while the head
-				// moves by 2560; the two agree only when posX is close to 2560.
-				history[i].xPos -= (2560 + posX - 2560);
+				// The history and tail move by the same 2560 as the head.
+				history[i].xPos -= 2560;
 				if (i < lengthMax)
 				{
-					tailSegments[i].transform.position -= new Vector3((2560 + posX - 2560), 0, 0);
+					tailSegments[i].transform.position -= new Vector3(2560, 0, 0);
 				}
 			}
 			posX = posX - 2560;
@@ -1213,11 +1212,11 @@ public class DORDANOR_Player : FigPumpObject
 			
 			for (int i=0; i<HISTORYMAX; i++)
 			{
-				// Mirror case; the shift is 2560 - posX, which equals 2560 only when posX is 0.
-				history[i].xPos += (2560 - posX);
+				// Mirror case, by the same 2560.
+				history[i].xPos += 2560;
 				if (i < lengthMax)
 				{
-					tailSegments[i].transform.position += new Vector3((2560 - posX), 0, 0);
+					tailSegments[i].transform.position += new Vector3(2560, 0, 0);
 				}
 			}
 			posX = posX + 2560;
@@ -1666,9 +1665,8 @@ public class DORDANOR_Player : FigPumpObject
 				vertFlip = false;
 				this.ySpeed *= -1f;
 				this.ySpeed *= 0.5f;
-				// The check only clamps a negative ySpeed up to 10, since minBounceSpeed is
-				// positive.
-				if (this.ySpeed < 0 && this.ySpeed < minBounceSpeed)
+				// An upward bounce is at least minBounceSpeed; a downward one keeps its speed.
+				if (this.ySpeed > 0 && this.ySpeed < minBounceSpeed)
 				{
 					this.ySpeed = minBounceSpeed;
 				}

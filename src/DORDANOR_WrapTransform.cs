@@ -96,6 +96,8 @@ public class DORDANOR_WrapTransform : FigPumpObject {
 		currentQuality = FigQualityManager.instance.currentQuality;
 
 		cam = DORDANOR_PlayerCamera.instance;
+		// Parallax counts camera moves from here on, not from x 0.
+		lastCX = cam.transform.position.x;
 		
 		if (sprite == null) {
 			sprite = GetComponent<FigSprite>();
@@ -145,6 +147,9 @@ public class DORDANOR_WrapTransform : FigPumpObject {
 			transform.localScale = Vector3.one;
 		
 		spawned = true;
+		// A reused object counts camera moves from its spawn, not from its last life.
+		if (cam != null)
+			lastCX = cam.transform.position.x;
 		
 		deathTimer = deathTime;
 		

@@ -84,6 +84,17 @@ public class GameTests : TestBase
 		Do("axis Horizontal 0", "frames 60");
 		Vector3 cam = DORDANOR_PlayerCamera.instance.transform.position;
 		Assert.InRange(Mathf.Abs(cam.x - Worm.transform.position.x) % 2560, 0, 100);
+		// The turning worm set past each end of the world: its tail keeps its reach as the head wraps.
+		Segment[] history = (Segment[])typeof(DORDANOR_Player).GetField("history", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Worm);
+		foreach (float to in new[] { -40f, 2600f })
+		{
+			Do("axis Horizontal " + (to < 0 ? -1 : 1), "frames 10");
+			float shift = to - Worm.posX, reach = Vector3.Distance(Worm.transform.position, Worm.tailSegments[6].transform.position);
+			Worm.posX += shift;
+			foreach (Segment s in history) s.xPos += shift;
+			Do("frames 1");
+			Assert.InRange(Vector3.Distance(Worm.transform.position, Worm.tailSegments[6].transform.position), reach - 8, reach + 8);
+		}
 	}
 
 	[Fact]
@@ -183,6 +194,10 @@ public class GameTests : TestBase
 		GameObject.Find("Bounce").transform.position = GameObject.Find("Mouth").transform.position;
 		Do("frames 1");
 		Assert.InRange(Worm.direction, 45f, 135f);
+		// A bumper above the rising worm sends it back down.
+		GameObject.Find("VertBump").transform.position = GameObject.Find("Mouth").transform.position;
+		Do("frames 1");
+		Assert.True(Worm.ySpeed < 0);
 	}
 
 	[Fact]
@@ -214,6 +229,13 @@ public class GameTests : TestBase
 		rock.position = GameObject.Find("Mouth").transform.position;
 		Do("frames 1");
 		Assert.True(Worm.health < health);
+		// A mine that meets anything but the worm, a human here, hurts no one and flies on.
+		health = Worm.health;
+		Transform human2 = PoolManager.Pools["Critters"].spawned[0];
+		Transform mine = PoolManager.Pools["Bullet"].Spawn(robot.bouncyBomb.transform, human2.position, Quaternion.identity);
+		Do("frames 1");
+		Assert.Equal(health, Worm.health);
+		Assert.True(mine.gameObject.activeSelf);
 		// Its third attack brings a retaliation, after which its weakpoints open again.
 		Worm.health = 100;
 		Do("frames 320");

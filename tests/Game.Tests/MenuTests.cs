@@ -144,8 +144,13 @@ public class MenuTests : TestBase
 	{
 		StartGame();
 		Restart(d => d.level = 3);
+		FigPlatformManager.instance.isTablet = true;
 		Do("tap Menu_Mode");
 		Assert.Contains("Option_Adventure/Label: Continue", Screen());
+		// On a tablet the new-adventure button moves aside once, not again on each showing.
+		float x = Program.FindButton("Option_NewAdv").transform.position.x;
+		Do("tap Menu_CallingMenu", "tap Menu_Mode");
+		Assert.Equal(x, Program.FindButton("Option_NewAdv").transform.position.x);
 		Do("tap Option_NewAdv");
 		Assert.Contains("Question: Start a new Adventure?", Screen());
 		Do("tap Option_Yes");
