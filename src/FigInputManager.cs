@@ -174,8 +174,8 @@ public class FigInputManager : MonoBehaviour {
         {
             return;
         }
-        // even if we don't find a touchable the finger picked up, ignore this if a touchable is still being dragged
-        if (draggingTouchable != null)
+        // the finger that is dragging a touchable lifts through the drag's end; other fingers still let go
+        if (draggingTouchable != null && draggingTouchable.fingerID == fingerIndex)
         {
             return;
         }
@@ -318,9 +318,9 @@ public class FigInputManager : MonoBehaviour {
             Vector2 viewportLoc = HUDCamera.ScreenToViewportPoint(fingerPos);
             fingerPos = new Vector2(viewportLoc.x * screenSize.x, viewportLoc.y * screenSize.y);
             draggingTouchable.TouchDragRelease(fingerPos);
-            // Ending a drag clears isDown without calling TouchRelease, and OnFingerUp is ignored
-            // until draggingTouchable is null, so TouchDragRelease is the only release a dragged
-            // touchable gets.
+            // Ending a drag clears isDown without calling TouchRelease, and OnFingerUp of the
+            // dragging finger is ignored until draggingTouchable is null, so TouchDragRelease is the
+            // only release a dragged touchable gets.
             draggingTouchable.isDown = false;
             draggingTouchable.isDragging = false;
             draggingTouchable = null;

@@ -138,7 +138,7 @@ public class FigKeyLogger : MonoBehaviour {
 	private void FixedUpdate()
 	{
 		// Checked in FixedUpdate, so a press that falls between fixed steps can be missed.
-		// Stopping also ends playback.
+		// Stopping also ends playback, as does the end of the file.
 		if(Input.GetButtonDown("StopLogging"))
 		{
 			Debug.Log("Quit logging");
@@ -147,6 +147,10 @@ public class FigKeyLogger : MonoBehaviour {
 			{
 				myFile.Close();
 				myFile.Dispose();
+			}
+			if(myReader != null)
+			{
+				myReader.Close();
 			}
 		}
 		if(logMode == FigLogMode.PLAYBACK)
@@ -181,7 +185,9 @@ public class FigKeyLogger : MonoBehaviour {
                         switch(code)
                         {
                             case "KD":
+                                // Held on its first step too, as live input reads it.
                                 listedKey.isDown = true;
+                                listedKey.isHeld = true;
                                 break;
                             case "KH":
                                 listedKey.isHeld = true;
@@ -215,6 +221,12 @@ public class FigKeyLogger : MonoBehaviour {
 						inputMovement.y = 0.0f;
 						break;
 				}
+			}
+			else
+			{
+				// The end of the file hands the input back to the player.
+				logMode = FigLogMode.NONE;
+				myReader.Close();
 			}
 		}
 		else if(logMode == FigLogMode.RECORD)
@@ -270,5 +282,18 @@ public class FigKeyLogger : MonoBehaviour {
 		private void Update()
 		{
 		}
+	
+	// A recording that ends without StopLogging, when the game quits, still writes its frames.
+	private void OnDestroy()
+	{
+		if(myFile != null)
+		{
+			myFile.Close();
+		}
+		if(myReader != null)
+		{
+			myReader.Close();
+		}
+	}
 	
 }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.IO;
+using System.Globalization;
 using System.Collections.Generic;
 
 /// <summary>
@@ -86,7 +87,8 @@ public class FigSave : MonoBehaviour {
         // File layout: a plain "TRUE"/"FALSE" header, then for each entry the key, an optional
         // "ARRAY" line with a count, a type tag and the values, one per line. A color takes four
         // lines: r, g, b, a.
-        streamReader = new StreamReader(filePath);
+        // Read from memory, so a value that fails to parse leaves no file open.
+        streamReader = new StreamReader(new MemoryStream(File.ReadAllBytes(filePath)));
 
         // The header is read without ReadLine because it is never encrypted, and it decides
         // whether the lines after it are decrypted.
@@ -176,7 +178,7 @@ public class FigSave : MonoBehaviour {
 
                                     // Numbers are parsed with the current culture, the same
                                     // culture Save writes them with.
-                                    entry.floatValues[i] = float.Parse(line);
+                                    entry.floatValues[i] = float.Parse(line, CultureInfo.InvariantCulture);
                                 }
                                 break;
                             case "INT":
@@ -212,19 +214,19 @@ public class FigSave : MonoBehaviour {
                                 {
                                     line = ReadLine();
 
-                                    float r = float.Parse(line);
+                                    float r = float.Parse(line, CultureInfo.InvariantCulture);
 
                                     line = ReadLine();
 
-                                    float g = float.Parse(line);
+                                    float g = float.Parse(line, CultureInfo.InvariantCulture);
 
                                     line = ReadLine();
 
-                                    float b = float.Parse(line);
+                                    float b = float.Parse(line, CultureInfo.InvariantCulture);
 
                                     line = ReadLine();
 
-                                    float a = float.Parse(line);
+                                    float a = float.Parse(line, CultureInfo.InvariantCulture);
 
                                     entry.colorValues[i] = new Color(r, g, b, a);
                                 }
@@ -258,7 +260,7 @@ public class FigSave : MonoBehaviour {
 
                         line = ReadLine();
 
-                        entry.floatValue = float.Parse(line);
+                        entry.floatValue = float.Parse(line, CultureInfo.InvariantCulture);
                         break;
                     case "INT":
                         entry.entryType = FigSaveEntryType.INT;
@@ -279,19 +281,19 @@ public class FigSave : MonoBehaviour {
 
                         line = ReadLine();
 
-                        float r2 = float.Parse(line);
+                        float r2 = float.Parse(line, CultureInfo.InvariantCulture);
 
                         line = ReadLine();
 
-                        float g2 = float.Parse(line);
+                        float g2 = float.Parse(line, CultureInfo.InvariantCulture);
 
                         line = ReadLine();
 
-                        float b2 = float.Parse(line);
+                        float b2 = float.Parse(line, CultureInfo.InvariantCulture);
 
                         line = ReadLine();
 
-                        float a2 = float.Parse(line);
+                        float a2 = float.Parse(line, CultureInfo.InvariantCulture);
 
                         entry.colorValue = new Color(r2, g2, b2, a2);
                         break;
@@ -682,8 +684,9 @@ public class FigSave : MonoBehaviour {
             }
         }
 
-        // Overwrites any existing file.
-        streamWriter = new StreamWriter(filePath);
+        // Written in memory first: the file is replaced only once every entry is written, so an
+        // entry that fails leaves the previous save in place.
+        streamWriter = new StreamWriter(new MemoryStream());
 
         if (isEncrypted)
         {
@@ -785,14 +788,14 @@ public class FigSave : MonoBehaviour {
                     {
                         for (int i = 0; i < entrySize; i++)
                         {
-                            // Written with the current culture, e.g. 0.5 becomes "0,5" under a
-                            // comma-decimal locale. Load parses it with that same culture.
-                            WriteLine("" + entry.floatValues[i]);
+                            // Written with the invariant culture, as Load parses it, so a change of
+                            // the device's locale between the two reads the same number.
+                            WriteLine(entry.floatValues[i].ToString(CultureInfo.InvariantCulture));
                         }
                     }
                     else
                     {
-                        WriteLine("" + entry.floatValue);
+                        WriteLine(entry.floatValue.ToString(CultureInfo.InvariantCulture));
                     }
                     break;
                 case FigSaveEntryType.INT:
@@ -829,23 +832,25 @@ public class FigSave : MonoBehaviour {
                     {
                         for (int i = 0; i < entrySize; i++)
                         {
-                            WriteLine("" + entry.colorValues[i].r);
-                            WriteLine("" + entry.colorValues[i].g);
-                            WriteLine("" + entry.colorValues[i].b);
-                            WriteLine("" + entry.colorValues[i].a);
+                            WriteLine(entry.colorValues[i].r.ToString(CultureInfo.InvariantCulture));
+                            WriteLine(entry.colorValues[i].g.ToString(CultureInfo.InvariantCulture));
+                            WriteLine(entry.colorValues[i].b.ToString(CultureInfo.InvariantCulture));
+                            WriteLine(entry.colorValues[i].a.ToString(CultureInfo.InvariantCulture));
                         }
                     }
                     else
                     {
-                        WriteLine("" + entry.colorValue.r);
-                        WriteLine("" + entry.colorValue.g);
-                        WriteLine("" + entry.colorValue.b);
-                        WriteLine("" + entry.colorValue.a);
+                        WriteLine(entry.colorValue.r.ToString(CultureInfo.InvariantCulture));
+                        WriteLine(entry.colorValue.g.ToString(CultureInfo.InvariantCulture));
+                        WriteLine(entry.colorValue.b.ToString(CultureInfo.InvariantCulture));
+                        WriteLine(entry.colorValue.a.ToString(CultureInfo.InvariantCulture));
                     }
                     break;
             }
         }
 
+        streamWriter.Flush();
+        File.WriteAllBytes(filePath, ((MemoryStream)streamWriter.BaseStream).ToArray());
         streamWriter.Close();
     }
 }

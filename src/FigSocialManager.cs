@@ -4,7 +4,7 @@ using System.Collections.Generic;
 public class FigSocialManager : MonoBehaviour
 {
     /// <summary>
-    /// Set in Awake and cleared in OnDisable, so it is null while this component is disabled.
+    /// Set in OnEnable and cleared in OnDisable, so it is null while this component is disabled.
     /// </summary>
     public static FigSocialManager instance;
 
@@ -13,7 +13,7 @@ public class FigSocialManager : MonoBehaviour
 		instance = null;
 	}
 	
-	void Awake ()
+	void OnEnable ()
 	{
 		instance = this;
 	}

@@ -21,7 +21,7 @@ public class FigStore : FigSave
     public float TotalCurrencyAmount;
     
     /// <summary>
-    /// Set in Awake and cleared in OnDisable, so it is null while the store is disabled;
+    /// Set in OnEnable and cleared in OnDisable, so it is null while the store is disabled;
     /// FigStoreProduct reads it in Start and every frame.
     /// </summary>
     public static  FigStore instance = null;
@@ -42,9 +42,9 @@ public class FigStore : FigSave
     }
     
     //----------------------------------------------------------------------
-    // Custom callback funtion(s) called when this script awakes.
+    // Custom callback funtion(s) called when this script becomes enabled.
     //----------------------------------------------------------------------
-    void Awake()
+    void OnEnable()
     {
         instance = this;
         

@@ -98,7 +98,7 @@ public class FigTouchable : MonoBehaviour
     }
     
     /// <summary>
-    /// Screen-space box test that adds collider size scaled by own and parent scale to the object's
+    /// Screen-space box test that adds collider size and centre scaled by own and parent scale to the object's
     /// screen position; needs a BoxCollider and a parent transform.
     /// </summary>
     public bool IsBeingTouched2(Vector2 inPos)
@@ -112,8 +112,8 @@ public class FigTouchable : MonoBehaviour
         float collWidth = collider.size.x * this.transform.localScale.x * this.transform.parent.localScale.x;
         float collHeight = collider.size.y * this.transform.localScale.y * this.transform.parent.localScale.y;
 
-        float xOffset = collider.center.x;
-        float yOffset = collider.center.y;
+        float xOffset = collider.center.x * this.transform.localScale.x * this.transform.parent.localScale.x;
+        float yOffset = collider.center.y * this.transform.localScale.y * this.transform.parent.localScale.y;
         
         if(inPos.x >= touchableScreenPos.x + xOffset - (collWidth/2) && inPos.x <= touchableScreenPos.x + xOffset + (collWidth/2) &&
            inPos.y >= touchableScreenPos.y + yOffset - (collHeight/2) && inPos.y <= touchableScreenPos.y + yOffset + (collHeight/2))

@@ -53,7 +53,11 @@ public class FrameworkTests : TestBase
 		save.b = true; save.s = "two words"; save.f = 1.5f; save.i = -3; save.l = 1L << 40; save.c = new Color(0.25f, 0.5f, 0.75f, 1);
 		save.bs = new[] { true, false }; save.ss = new[] { "a", "b c" }; save.fs = new[] { 0.5f }; save.iz = new[] { 7, 8, 9 };
 		save.ls = new[] { 5L }; save.cs = new[] { Color.red };
-		save.Save();
+		// Saved under a comma-decimal locale, loaded under another.
+		System.Globalization.CultureInfo comma = (System.Globalization.CultureInfo)System.Globalization.CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		System.Globalization.CultureInfo.CurrentCulture = comma;
+		try { save.Save(); } finally { System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture; }
 		string text = File.ReadAllText(Path.Combine(dataDir, "all.sav"));
 		Assert.Equal(inEncrypted, !text.Contains("two words"));
 		Assert.StartsWith(inEncrypted ? "TRUE" : "FALSE", text);
@@ -69,6 +73,10 @@ public class FrameworkTests : TestBase
 		Assert.Equal("WOOOOO", ((FigSaveObject)Object.FindObjectOfType(typeof(FigSaveObject))).myString);
 		Assert.Equal(0, back.LoadInt("F", 0));
 		Assert.Equal(!inEncrypted, back.isEncrypted);
+		// A save that fails on an entry leaves the previous file whole.
+		back.bs = null;
+		Assert.Throws<System.NullReferenceException>(() => back.Save());
+		Assert.Equal(text, File.ReadAllText(Path.Combine(dataDir, "all.sav")));
 	}
 
 	FigStore MakeStore()
@@ -118,6 +126,10 @@ public class FrameworkTests : TestBase
 		Assert.True(again.IsItemUnlockedWithID("cap"));
 		Assert.True(again.isStoreItemActiveWithID("cap"));
 		Assert.False(again.IsItemUnlockedWithID("crown"));
+		// Disabled and enabled again, the store is still the one its products read.
+		again.enabled = false;
+		again.enabled = true;
+		Assert.Same(again, FigStore.instance);
 	}
 
 	[Fact]
@@ -296,6 +308,18 @@ public class FrameworkTests : TestBase
 			Frames(1);
 			Assert.True(FigKeyLogger.GetButton("Fire1"));
 			Assert.False(FigKeyLogger.GetButtonDown("Fire1"));
+
+			// A recording that ends with the game, without StopLogging, keeps its frames.
+			Engine.Build(delegate
+			{
+				logger = new GameObject("Recorder").AddComponent<FigKeyLogger>();
+				logger.logMode = FigLogMode.RECORD;
+				logger.WatchedKeys = new[] { new FigLoggableKey { UnityHotkey = "Fire1" } };
+			});
+			Frames(1);
+			Object.Destroy(logger.gameObject);
+			Frames(1);
+			Assert.Equal(new[] { "KOFire1", "0", "0", "KOFire1", "0", "0" }, File.ReadAllLines("RecordedInput"));
 		}
 		finally
 		{

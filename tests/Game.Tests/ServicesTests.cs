@@ -94,6 +94,10 @@ public class ServicesTests : TestBase
 		Assert.True(Logged("ChartBoost: init"));
 		Assert.True(Logged("ChartBoost: cache interstitial"));
 		FigSocialManager social = FigSocialManager.instance;
+		// Disabled and enabled again, the manager is still found.
+		social.enabled = false;
+		social.enabled = true;
+		Assert.Same(social, FigSocialManager.instance);
 		social.InitFacebook("app");
 		social.LogInWithPermissions(new[] { "publish" });
 		social.PostToFacebook(new Dictionary<string, string> { { "message", "hi" } });
