@@ -21,6 +21,7 @@ public class FigScreenFader : MonoBehaviour
 		{
 			Vector4 c = sprite.color;
 			Vector4 c2 = new Vector4(c.x, c.y, c.z, 0);
+			sprite.color = c2;
 		}
 	}
 	

@@ -307,14 +307,15 @@ public class FigSprite : FigSpriteBase {
 						if(cFrame < lastFrame){
 							cFrame += 1;
 						}else{
-							cFrame -= 1;
+							// A one-frame animation bounces on its only frame.
+							cFrame = Mathf.Max(cFrame - 1, 1);
 							cAnimDirection = -1;
 						}
 					}else if(cAnimDirection == -1){
 						if(cFrame > 1){
 							cFrame -= 1;
 						}else{
-							cFrame += 1;
+							cFrame = Mathf.Min(cFrame + 1, lastFrame);
 							cAnimDirection = 1;
 							++loopTimes;
 							if (this.AnimFinished != null){

@@ -178,7 +178,8 @@ public class FigSpriteAnimationSet : ScriptableObject
 
 							} else {
 
-								cFrame--;
+								// A one-frame animation bounces on its only frame.
+								cFrame = Mathf.Max(cFrame - 1, 1);
 								cAnimDirection = -1;
 
 							}
@@ -191,7 +192,7 @@ public class FigSpriteAnimationSet : ScriptableObject
 
 							} else {
 
-								cFrame++;
+								cFrame = Mathf.Min(cFrame + 1, maxFrames);
 								cAnimDirection = 1;
 
 								loopTimes++;

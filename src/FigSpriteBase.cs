@@ -88,11 +88,28 @@ public class FigSpriteBase : FigPumpObject
 
 		}
 
+		if (dirtySize) {
+
+			UpdateSize();
+
+			dirtySize = false;
+
+		}
+
 		if (dirtyVertices) {
 
 			UpdateVertices();
 
 			dirtyVertices = false;
+
+		}
+
+		// After the vertices, so the indices never point past them.
+		if (dirtyTriangles) {
+
+			UpdateTriangles();
+
+			dirtyTriangles = false;
 
 		}
 

@@ -202,6 +202,10 @@ public class FigSpriteLabel : FigSpriteBase {
     /// UpdateVertices. The mesh must already hold its vertices.
     /// </summary>
     public override void UpdateColors() {
+        // With no mesh assigned there is nothing to colour, as UpdateVertices uploads nothing.
+        if (mesh == null) {
+            return;
+        }
         meshColors = new Color[mesh.vertexCount];
         
         //Get the colors
@@ -355,7 +359,8 @@ public class FigSpriteLabel : FigSpriteBase {
     public override void UpdateVertices(bool inResizeCollider = false) {
         totalWidth = 0;
 
-        FigSpriteFontAsset font = (cStyle == null) ? cFont : cStyle.cFont;
+        // A style without a font uses the label's own, as Build allows.
+        FigSpriteFontAsset font = (cStyle == null || cStyle.cFont == null) ? cFont : cStyle.cFont;
         float tracking = (cStyle == null) ? tracking_ : cStyle.tracking;
         bool usekerning = (cStyle == null) ? useKerning_ : cStyle.useKerning;
         bool useshadow = (cStyle == null) ? useShadow_ : cStyle.useShadow;
@@ -538,6 +543,11 @@ public class FigSpriteLabel : FigSpriteBase {
                 for (int i = 0; i < line.Length; i++) {
                     FigSpriteFontAssetChar curChar = font.GetChar(line[i]);
 
+                    // A missing glyph is left out here too, as in the measurement.
+                    if (curChar == null) {
+                        continue;
+                    }
+
                     if (i == line.Length - 1) {
                         lineTotalWidth += curChar.width + curChar.xOffset;
                     }
@@ -567,6 +577,11 @@ public class FigSpriteLabel : FigSpriteBase {
 
             for (int i = 0; i < line.Length; i++) {
                 FigSpriteFontAssetChar curChar = font.GetChar(line[i]);
+
+                // A missing glyph is not drawn; its slots stay empty.
+                if (curChar == null) {
+                    continue;
+                }
 
                 // curCharOffsetY holds the horizontal offset from xOffset. curCharOffsetX holds
                 // the vertical drop from height and yOffset.
@@ -607,13 +622,13 @@ public class FigSpriteLabel : FigSpriteBase {
                 if (useshadow) {
                
 
-                    // The shadow copies the glyph quad moved by shadowOffset. The skew is added
-                    // only to the top vertices (0 and 2), which slants it. z 0.3 places it behind
-                    // the glyph.
-                    meshVertices[vertexOffset] = meshVertices[vertexOffset + 4] + new Vector3(shadowoffset.x*scale_.x + shadowSkew_ * scale_.x, shadowoffset.y*scale_.y, 0.3f);
-                    meshVertices[vertexOffset + 1] = meshVertices[vertexOffset + 5] + new Vector3(shadowoffset.x * scale_.x, shadowoffset.y * scale_.y, 0.3f);
-                    meshVertices[vertexOffset + 2] = meshVertices[vertexOffset + 6] + new Vector3(shadowoffset.x * scale_.x + shadowSkew_ * scale_.x, shadowoffset.y * scale_.y, 0.3f);
-                    meshVertices[vertexOffset + 3] = meshVertices[vertexOffset + 7] + new Vector3(shadowoffset.x * scale_.x, shadowoffset.y * scale_.y, 0.3f);
+                    // The shadow copies the glyph quad moved by shadowOffset, scaled as the glyphs
+                    // are. The skew is added only to the top vertices (0 and 2), which slants it.
+                    // z 0.3 places it behind the glyph.
+                    meshVertices[vertexOffset] = meshVertices[vertexOffset + 4] + new Vector3(shadowoffset.x*scale.x + shadowSkew_ * scale.x, shadowoffset.y*scale.y, 0.3f);
+                    meshVertices[vertexOffset + 1] = meshVertices[vertexOffset + 5] + new Vector3(shadowoffset.x * scale.x, shadowoffset.y * scale.y, 0.3f);
+                    meshVertices[vertexOffset + 2] = meshVertices[vertexOffset + 6] + new Vector3(shadowoffset.x * scale.x + shadowSkew_ * scale.x, shadowoffset.y * scale.y, 0.3f);
+                    meshVertices[vertexOffset + 3] = meshVertices[vertexOffset + 7] + new Vector3(shadowoffset.x * scale.x, shadowoffset.y * scale.y, 0.3f);
 
                     meshUVs[vertexOffset] = meshUVs[vertexOffset + 4];
                     meshUVs[vertexOffset + 1] = meshUVs[vertexOffset + 5];
@@ -683,7 +698,7 @@ public class FigSpriteLabel : FigSpriteBase {
 
         MeshRenderer mr = GetComponent<MeshRenderer>();
         // The material comes from the same font that UpdateVertices uses.
-        mr.sharedMaterial = (cStyle == null) ? cFont.material : cStyle.cFont.material;
+        mr.sharedMaterial = (cStyle == null || cStyle.cFont == null) ? cFont.material : cStyle.cFont.material;
         firstBuild = true;
     }
 }

@@ -160,7 +160,8 @@ public class FigSpriteQuad : FigSpriteBase {
         meshTriangleIndices[4] = 2;
         meshTriangleIndices[5] = 3;
 
-        // A fresh mesh on every build. meshUVs is assigned as it stands.
+        // A fresh mesh on every build, in place of the last one. meshUVs is assigned as it stands.
+        DestroyImmediate(meshFilter.sharedMesh);
         Mesh m = new Mesh();
         meshFilter.mesh = m;
 

@@ -87,8 +87,9 @@ public class FigTweenAction
                 colorStart = inSprite.color;
             }
             
-            // A label overrides any alpha or colour taken from the sprite when both are given.
-            if(inLabel != null)
+            // The label's alpha and colour are taken only without a sprite, as only the sprite is
+            // animated when both are given.
+            else if(inLabel != null)
             {
                 alphaStart = inLabel.color.a;
                 alpha2Start = inLabel.color2.a;

@@ -49,6 +49,8 @@ public class TimeTrailRenderer : FigPumpObject {
 		
 		lastPosition = transform.position;
 
+		// OnEnable has already made a trail object; this one replaces it.
+		Destroy(o);
 		o = new GameObject("Trail");
 		o.transform.parent = trailGroup;
 		o.transform.position = Vector3.zero;
@@ -250,7 +252,8 @@ public class TimeTrailRenderer : FigPumpObject {
 						
 					float s = newp.size;
 
-					if(Time.time - newp.timeCreated <= scaleUpTime)
+					// Strictly inside the scale-up time, so a zero time never divides zero by zero.
+					if(Time.time - newp.timeCreated < scaleUpTime)
 					{
 						s = Mathf.Clamp((newp.size * (Time.time - newp.timeCreated) / scaleUpTime), minScale, fullScale);
 					}

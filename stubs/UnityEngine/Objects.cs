@@ -27,6 +27,7 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj) { Destroy(obj, 0); }
 		public static void Destroy(Object obj, float t) { if (obj != null) Engine.QueueDestroy(obj, t); }
+		public static void DestroyImmediate(Object obj) { Engine.DestroyImmediate(obj); }
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component).gameObject;

@@ -158,6 +158,24 @@ public class FrameworkTests : TestBase
 		Assert.Equal(40f, label.totalWidth);
 		label.text = "HI\nTHERE";
 		Assert.Equal(40f, label.totalWidth);
+
+		// A one-frame ping-pong animation, played, bounces on its only frame.
+		sprite.cAnimSet.animationList.list[0].loopType = FigSpriteLoopType.PingPong;
+		sprite.SetAnimWithName("Idle", true);
+		sprite.Unpause();
+		Frames(10);
+		Assert.Equal(1, sprite.cFrame);
+		// A glyph the font lacks is left out of a centred label, as it is of its width.
+		label.justification = FigSpriteLabelJustification.Center;
+		label.text = "H\u00c9";
+		Assert.Equal(8f, label.totalWidth);
+		// With no mesh on the filter nothing is uploaded, and nothing fails.
+		label.GetComponent<MeshFilter>().sharedMesh = null;
+		label.text = "NO MESH";
+		// A style with no font uses the label's own.
+		label.cStyle = ScriptableObject.CreateInstance<FigSpriteLabelStyleAsset>();
+		label.Build();
+		Assert.Same(Kit.Font().material, label.GetComponent<MeshRenderer>().sharedMaterial);
 	}
 
 	[Fact]

@@ -79,6 +79,8 @@ public class GameTests : TestBase
 		Do("key Fire1", "frames 30", "keyup Fire1");
 		Assert.NotEqual(startY, Worm.posY);
 		Assert.True(Worm.tunnelRenderer.trailGroup.childCount > 0);
+		foreach (Transform trail in Worm.tunnelRenderer.trailGroup)
+			foreach (Vector3 v in trail.GetComponent<MeshFilter>().sharedMesh.vertices) Assert.False(float.IsNaN(v.x) || float.IsNaN(v.y));
 		Do("axis Horizontal 1", "frames 30");
 		Assert.Equal(0f, Worm.toDirection);
 		Do("axis Horizontal 0", "frames 60");
