@@ -94,8 +94,8 @@ public class SoundManager : MonoBehaviour
     public bool isMusicPlaying()
     {
         bool returnBool = false;
-        // Music is playing while its object is alive (stopping destroys it) and not paused.
-        if (instance.audioObject != null && !AudioController.IsMusicPaused())
+        // Checks only the paused state.
+        if (!AudioController.IsMusicPaused())
         {
         	returnBool = true;
         }	
