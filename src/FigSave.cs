@@ -176,7 +176,7 @@ public class FigSave : MonoBehaviour {
                                 {
                                     line = ReadLine();
 
-                                    // Numbers are parsed with the current culture, the same
+                                    // Numbers are parsed with the invariant culture, the same
                                     // culture Save writes them with.
                                     entry.floatValues[i] = float.Parse(line, CultureInfo.InvariantCulture);
                                 }
