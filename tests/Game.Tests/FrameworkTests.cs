@@ -56,8 +56,9 @@ public class FrameworkTests : TestBase
 		// Saved under a comma-decimal locale, loaded under another.
 		System.Globalization.CultureInfo comma = (System.Globalization.CultureInfo)System.Globalization.CultureInfo.InvariantCulture.Clone();
 		comma.NumberFormat.NumberDecimalSeparator = ",";
+		System.Globalization.CultureInfo before = System.Globalization.CultureInfo.CurrentCulture;
 		System.Globalization.CultureInfo.CurrentCulture = comma;
-		try { save.Save(); } finally { System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture; }
+		try { save.Save(); } finally { System.Globalization.CultureInfo.CurrentCulture = before; }
 		string text = File.ReadAllText(Path.Combine(dataDir, "all.sav"));
 		Assert.Equal(inEncrypted, !text.Contains("two words"));
 		Assert.StartsWith(inEncrypted ? "TRUE" : "FALSE", text);
