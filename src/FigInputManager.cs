@@ -504,8 +504,7 @@ public class FigInputManager : MonoBehaviour {
                                     // When input is paused GetButton returns false, so a
                                     // hotkey-held touchable is released even if it has no hotkey
                                     // string.
-                                    bool returnResult = GetButton(touchable.unityHotKey);
-                                    if (!returnResult)
+                                    if (!GetButton(touchable.unityHotKey))
                                     {
                                         touchable.TouchRelease();
                                         touchable.isDown = false;
@@ -581,11 +580,9 @@ public class FigInputManager : MonoBehaviour {
                     return 1;
                 if (iCadeBinding.state.JoystickDown)
                     return -1;
-                float returnFactor = 1;
                 // The analog MOGA vertical axis is negated so that up is positive, matching the
                 // digital branches above.
-                returnFactor = -1;
-                return MogaInput.GetAxis(inString) * returnFactor;
+                return MogaInput.GetAxis(inString) * -1;
             default:
                 return MogaInput.GetAxis(inString);
         }

@@ -126,11 +126,9 @@ public class FigSave : MonoBehaviour {
                 {
                     case "ARRAY":
                         line = ReadLine();
-                        int arrSize = 0;
-
                         // Array length as written by Save; exactly that many values follow (four
                         // lines each for colors).
-                        arrSize = int.Parse(line);
+                        int arrSize = int.Parse(line);
 
                         line = ReadLine();
                         switch (line)

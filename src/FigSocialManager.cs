@@ -38,20 +38,12 @@ public class FigSocialManager : MonoBehaviour
 
     public bool IsLoggedInTwitter()
     {
-        bool returnBool = false;
-
-        returnBool = TwitterAndroid.isLoggedIn();
-
-        return returnBool;
+        return TwitterAndroid.isLoggedIn();
     }
     
     public bool IsLoggedInFacebook()
     {
-        bool returnBool = false;
-
-        returnBool = FacebookAndroid.isSessionValid();
-
-        return returnBool;
+        return FacebookAndroid.isSessionValid();
     }
     
     public void LogInWithPermissions(string[] permissions)

@@ -39,13 +39,7 @@ public class FigTween : MonoBehaviour
                 playingEvent = e;
                 foreach(FigTweenAction newAction in e.actions)
                 {
-                    bool waitForPrevious = false;                  
-                    if(newAction.waitForPrevious == true)
-                    {
-                        waitForPrevious = true;
-                    }
-                    
-                    if(waitForPrevious == false)
+                    if(newAction.waitForPrevious == false)
                     {
                         actionQueue.Add(newAction);
                     }
@@ -108,15 +102,9 @@ public class FigTween : MonoBehaviour
                 int count = 0;
                 foreach(FigTweenAction action in actionWaitQueue)
                 {                   
-                    bool waitForPrevious = false;                  
-                    if(action.waitForPrevious == true)
-                    {
-                        waitForPrevious = true;
-                    }
-                    
                     // Every waiting action has waitForPrevious set, so with count > 0 this always
                     // stops after one action; waiting actions start one at a time.
-                    if(waitForPrevious == true && count > 0)
+                    if(action.waitForPrevious == true && count > 0)
                     {
                         break;
                     }

@@ -93,13 +93,8 @@ public class SoundManager : MonoBehaviour
     
     public bool isMusicPlaying()
     {
-        bool returnBool = false;
         // Checks only the paused state.
-        if (!AudioController.IsMusicPaused())
-        {
-        	returnBool = true;
-        }	
-        return returnBool;
+        return !AudioController.IsMusicPaused();
     }
 
 	public void StopMusic()
