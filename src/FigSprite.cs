@@ -285,12 +285,12 @@ public class FigSprite : FigSpriteBase {
 			// Only one frame step is taken per call even if deltaTime covers several frame
 			// intervals.
 			if(frameTimer <= 0.0f){
-				int lastFrame = cAnim.frames.Count;
+				int maxFrames = cAnim.frames.Count;
 				switch(cAnim.loopType){
 				// Frames are 1-based. After the last frame playback goes back to 1, and each wrap
 				// counts a loop and raises AnimFinished.
 				case FigSpriteLoopType.Loop:
-					if(cFrame < lastFrame){
+					if(cFrame < maxFrames){
 						cFrame += 1;
 					}else{
 						cFrame = 1;
@@ -304,7 +304,7 @@ public class FigSprite : FigSpriteBase {
 				// off frame 1, so one round trip counts as one loop.
 				case FigSpriteLoopType.PingPong:
 					if(cAnimDirection == 1){
-						if(cFrame < lastFrame){
+						if(cFrame < maxFrames){
 							cFrame += 1;
 						}else{
 							// A one-frame animation bounces on its only frame.
@@ -315,7 +315,7 @@ public class FigSprite : FigSpriteBase {
 						if(cFrame > 1){
 							cFrame -= 1;
 						}else{
-							cFrame = Mathf.Min(cFrame + 1, lastFrame);
+							cFrame = Mathf.Min(cFrame + 1, maxFrames);
 							cAnimDirection = 1;
 							++loopTimes;
 							if (this.AnimFinished != null){
@@ -327,7 +327,7 @@ public class FigSprite : FigSpriteBase {
 				// Stays on the last frame. AnimFinished is raised only once because loopTimes
 				// stops at 1 until SetAnim or OnSpawned resets it.
 				case FigSpriteLoopType.OneShot:
-					if(cFrame < lastFrame){
+					if(cFrame < maxFrames){
 						cFrame += 1;
 					}else if (loopTimes == 0){
 						++loopTimes;
@@ -639,10 +639,10 @@ public class FigSprite : FigSpriteBase {
 			scale9TopCapSize = cAnimProps.textureSettings.scale9TopCapSize;
 			frameTimer = Mathf.Max(1.0f/(frameRate*frameRateMult), cAnimProps.holdTime);
 			
-			int lastFrame = cAnim.frames.Count;
+			int maxFrames = cAnim.frames.Count;
 			// A single-frame animation starts paused, and animations with more frames start
 			// playing. This overrides any earlier Pause.
-			if(lastFrame <= 1){
+			if(maxFrames <= 1){
 				paused = true;
 			}else{
 				paused = false;
@@ -830,7 +830,7 @@ public class FigSprite : FigSpriteBase {
 			SetError();
 			return;
 		}
-		Texture2D tex = cAtlas.texture as Texture2D;
+		Texture2D tex = cAtlas.texture;
 		cAtlasTexWidth = tex.width;
 		cAtlasTexHeight = tex.height;
 		
@@ -922,7 +922,6 @@ public class FigSprite : FigSpriteBase {
 	
 	public override void UpdateVertices(bool inResizeCollider = false){
 		// Vertex positions depend on size, so it is refreshed first.
-		Vector2 lastSize = new Vector2(size.x, size.y);
 		this.UpdateSize();
 		
 		float left = 0;

@@ -9,11 +9,10 @@ public class FigSpriteClipper : MonoBehaviour {
     public Vector4 clipBounds;
 	
     public void UpdateClipping() {
-		BoxCollider bc = (BoxCollider)collider;
         // x and y hold the minimum corner; z and w hold the maximum corner.
         clipBounds = new Vector4(collider.bounds.min.x, collider.bounds.min.y, collider.bounds.max.x, collider.bounds.max.y);
-        Vector2 vMin = (Vector2)myCam.WorldToScreenPoint(new Vector3(clipBounds.x, clipBounds.y, 0));
-        Vector2 vMax = (Vector2)myCam.WorldToScreenPoint(new Vector3(clipBounds.z, clipBounds.w, 0));
+        Vector2 vMin = myCam.WorldToScreenPoint(new Vector3(clipBounds.x, clipBounds.y, 0));
+        Vector2 vMax = myCam.WorldToScreenPoint(new Vector3(clipBounds.z, clipBounds.w, 0));
         clipBounds.x = vMin.x;
         clipBounds.y = vMin.y;
         clipBounds.z = vMax.x;
