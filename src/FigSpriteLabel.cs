@@ -583,10 +583,8 @@ public class FigSpriteLabel : FigSpriteBase {
                     continue;
                 }
 
-                // curCharOffsetY holds the horizontal offset from xOffset. curCharOffsetX holds
-                // the vertical drop from height and yOffset.
-                float curCharOffsetY = curChar.xOffset * scale.x;
-                float curCharOffsetX = -curChar.height * scale.y - curChar.yOffset * scale.y;
+                float curCharOffsetX = curChar.xOffset * scale.x;
+                float curCharOffsetY = -curChar.height * scale.y - curChar.yOffset * scale.y;
 
                 // With a shadow, the glyph is written into slots 4-7 of its 8-vertex block. The
                 // offsets are then stepped back so the shadow fills slots 0-3 and its triangles
@@ -597,10 +595,10 @@ public class FigSpriteLabel : FigSpriteBase {
                 }
                 // Vertex order is 0 top-left, 1 bottom-left, 2 top-right, 3 bottom-right. The UVs
                 // below and the gradient in UpdateColors depend on this order.
-                meshVertices[vertexOffset] = new Vector3(basePosX + curPosX + curCharOffsetY, basePosY + curPosY + curChar.height*scale.y + curCharOffsetX, 0);
-                meshVertices[vertexOffset + 1] = new Vector3(basePosX + curPosX + curCharOffsetY, basePosY + curPosY + curCharOffsetX, 0);
-                meshVertices[vertexOffset + 2] = new Vector3(basePosX + curChar.width * scale.x + curPosX + curCharOffsetY, basePosY + curPosY + curChar.height * scale.y + curCharOffsetX, 0);
-                meshVertices[vertexOffset + 3] = new Vector3(basePosX + curChar.width * scale.x + curPosX + curCharOffsetY, basePosY + curPosY + curCharOffsetX, 0);
+                meshVertices[vertexOffset] = new Vector3(basePosX + curPosX + curCharOffsetX, basePosY + curPosY + curChar.height*scale.y + curCharOffsetY, 0);
+                meshVertices[vertexOffset + 1] = new Vector3(basePosX + curPosX + curCharOffsetX, basePosY + curPosY + curCharOffsetY, 0);
+                meshVertices[vertexOffset + 2] = new Vector3(basePosX + curChar.width * scale.x + curPosX + curCharOffsetX, basePosY + curPosY + curChar.height * scale.y + curCharOffsetY, 0);
+                meshVertices[vertexOffset + 3] = new Vector3(basePosX + curChar.width * scale.x + curPosX + curCharOffsetX, basePosY + curPosY + curCharOffsetY, 0);
 
                 meshUVs[vertexOffset] = new Vector2(curChar.uvTopLeft.x, curChar.uvBottomRight.y);
                 meshUVs[vertexOffset + 1] = new Vector2(curChar.uvTopLeft.x, curChar.uvTopLeft.y);

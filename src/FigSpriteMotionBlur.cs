@@ -51,7 +51,7 @@ public class FigSpriteMotionBlur : MonoBehaviour {
     public int blurMaxObjects = 3;
 
     private List<FigSpriteBlurItem> blurItems = new List<FigSpriteBlurItem>();
-	private LinkedList<FigSpriteBlurHistory> blurHistory2 = new LinkedList<FigSpriteBlurHistory>();
+	private LinkedList<FigSpriteBlurHistory> blurHistory = new LinkedList<FigSpriteBlurHistory>();
 	
 	MeshFilter meshFilter;
     float cSpeed;
@@ -84,10 +84,8 @@ public class FigSpriteMotionBlur : MonoBehaviour {
 	/// the next older entry.
 	/// </summary>
 	private void UpdateBlurObjects(float inDeltaTime) {
-		float interval = 1 * FigGame.instance.slowMoMult;
-		
 		float totalHistoryTime = 0;
-        for (LinkedListNode<FigSpriteBlurHistory> hNode = blurHistory2.First; hNode != null; hNode = hNode.Next) {
+        for (LinkedListNode<FigSpriteBlurHistory> hNode = blurHistory.First; hNode != null; hNode = hNode.Next) {
             totalHistoryTime += hNode.Value.distanceToNext;
         }
 
@@ -107,7 +105,7 @@ public class FigSpriteMotionBlur : MonoBehaviour {
 			float c = 0;
             float last = 0;
 			LinkedListNode<FigSpriteBlurHistory> hNode;
-            for (hNode = blurHistory2.First; hNode != null; hNode = hNode.Next) {
+            for (hNode = blurHistory.First; hNode != null; hNode = hNode.Next) {
                 last = c;
                 c += hNode.Value.distanceToNext;
 
@@ -135,14 +133,14 @@ public class FigSpriteMotionBlur : MonoBehaviour {
 	private void UpdateBlurHistory(float inDeltaTime) {
 		// The newest entry goes first. Only its gap to the previous entry is computed, at insert
 		// time.
-		blurHistory2.AddFirst(new FigSpriteBlurHistory {createTime=Time.time, position=transform.position, rotation=transform.rotation});
-        if (blurHistory2.First.Next != null)
+		blurHistory.AddFirst(new FigSpriteBlurHistory {createTime=Time.time, position=transform.position, rotation=transform.rotation});
+        if (blurHistory.First.Next != null)
         {
-            blurHistory2.First.Value.distanceToNext = (Time.time - blurHistory2.First.Next.Value.createTime) * FigGame.instance.slowMoMult;
+            blurHistory.First.Value.distanceToNext = (Time.time - blurHistory.First.Next.Value.createTime) * FigGame.instance.slowMoMult;
         }
 		
 		// Capped at 500 entries by dropping the oldest.
-		if (blurHistory2.Count > 500) blurHistory2.RemoveLast();
+		if (blurHistory.Count > 500) blurHistory.RemoveLast();
 	}
 	
 	private void SetupMotionBlurObjects() {
@@ -213,8 +211,8 @@ public class FigSpriteMotionBlur : MonoBehaviour {
 
                 // Once fully faded, the history is dropped and the copies are hidden. EnableBlur
                 // reactivates them.
-                if (blurHistory2.Count != 0) {
-                    blurHistory2.Clear();
+                if (blurHistory.Count != 0) {
+                    blurHistory.Clear();
                     foreach (FigSpriteBlurItem blurItem in blurItems) {
                         blurItem.gameObject.active = false;
                     }

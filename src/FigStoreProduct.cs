@@ -30,19 +30,19 @@ public class FigStoreProduct : MonoBehaviour
         {
             // Relies on FigStore.Awake having run. Unity calls Awake on the scene's active objects
             // before any Start.
-            FigStoreItem object01 = FigStore.instance.GetStoreItemWithID(productID);
+            FigStoreItem storeItem = FigStore.instance.GetStoreItemWithID(productID);
             priceObj = (GameObject)Instantiate(priceObject);
             priceObj.transform.parent = transform;
             // A price over 99 shifts the label 5 units left. With priceOffsetX 10, a price of 50
             // sits at x 15 and a price of 150 at x 10. The shift is added to the field, so a
             // second Start would shift it again.
-            if (object01.price > 99)
+            if (storeItem.price > 99)
             {
                 priceOffsetX += -5;
             }
             // z is taken from the label's world position, not its local one.
             priceObj.transform.localPosition = new Vector3(priceOffsetX + 5, priceOffsetY, priceObj.transform.position.z);
-            priceObj.transform.FindChild("Cost").GetComponent<FigSpriteLabel>().text = object01.price.ToString();
+            priceObj.transform.FindChild("Cost").GetComponent<FigSpriteLabel>().text = storeItem.price.ToString();
 
         }
         ShowButtonState();
@@ -53,13 +53,13 @@ public class FigStoreProduct : MonoBehaviour
         if (priceObj != null)
         {
 
-            FigStoreItem object01 = FigStore.instance.GetStoreItemWithID(productID);
+            FigStoreItem storeItem = FigStore.instance.GetStoreItemWithID(productID);
             // A zero price hides the whole price label.
-            if (object01.price == 0)
+            if (storeItem.price == 0)
             {
                 priceObj.SetActiveRecursively(false);
             }
-            priceObj.transform.FindChild("Cost").GetComponent<FigSpriteLabel>().text = object01.price.ToString();
+            priceObj.transform.FindChild("Cost").GetComponent<FigSpriteLabel>().text = storeItem.price.ToString();
         }
     }
     

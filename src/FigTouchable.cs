@@ -101,7 +101,7 @@ public class FigTouchable : MonoBehaviour
     /// Screen-space box test that adds collider size and centre scaled by own and parent scale to the object's
     /// screen position; needs a BoxCollider and a parent transform.
     /// </summary>
-    public bool IsBeingTouched2(Vector2 inPos)
+    public bool IsBeingTouchedInScreenBox(Vector2 inPos)
     {       
         Vector3 touchableScreenPos  = FigHUDCamera.camInstance.WorldToScreenPoint(this.transform.position);
 
