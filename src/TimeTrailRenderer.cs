@@ -32,7 +32,7 @@ public class TimeTrailRenderer : FigPumpObject {
 
 	List<Point> points = new List<Point>();
 
-	GameObject o;
+	GameObject trailObject;
 
 	Vector3 lastPosition;
 	Vector3 lastCameraPosition1;
@@ -50,36 +50,36 @@ public class TimeTrailRenderer : FigPumpObject {
 		lastPosition = transform.position;
 
 		// OnEnable has already made a trail object; this one replaces it.
-		Destroy(o);
-		o = new GameObject("Trail");
-		o.transform.parent = trailGroup;
-		o.transform.position = Vector3.zero;
-		o.transform.rotation = Quaternion.identity;
-		o.transform.localScale = Vector3.one;
+		Destroy(trailObject);
+		trailObject = new GameObject("Trail");
+		trailObject.transform.parent = trailGroup;
+		trailObject.transform.position = Vector3.zero;
+		trailObject.transform.rotation = Quaternion.identity;
+		trailObject.transform.localScale = Vector3.one;
 
-		o.AddComponent(typeof(MeshFilter));
-		o.AddComponent(typeof(MeshRenderer));
-		o.renderer.material = material;
+		trailObject.AddComponent(typeof(MeshFilter));
+		trailObject.AddComponent(typeof(MeshRenderer));
+		trailObject.renderer.material = material;
 	}
 
 	void OnEnable()
 	{
 		lastPosition = transform.position;
 
-		o = new GameObject("Trail");
-		o.transform.parent = trailGroup;
-		o.transform.position = Vector3.zero;
-		o.transform.rotation = Quaternion.identity;
-		o.transform.localScale = Vector3.one;
+		trailObject = new GameObject("Trail");
+		trailObject.transform.parent = trailGroup;
+		trailObject.transform.position = Vector3.zero;
+		trailObject.transform.rotation = Quaternion.identity;
+		trailObject.transform.localScale = Vector3.one;
 
-		o.AddComponent(typeof(MeshFilter));
-		o.AddComponent(typeof(MeshRenderer));
-		o.renderer.material = material;
+		trailObject.AddComponent(typeof(MeshFilter));
+		trailObject.AddComponent(typeof(MeshRenderer));
+		trailObject.renderer.material = material;
 	}
 
 	void OnDisable()
 	{
-		Destroy(o);
+		Destroy(trailObject);
 	}
 
 	public void AddFlatPoint(bool inLineBreak = false)
@@ -203,22 +203,22 @@ public class TimeTrailRenderer : FigPumpObject {
 				i = 0;
 				float time = 0;
 
-				Mesh m = (o.GetComponent(typeof(MeshFilter)) as MeshFilter).mesh;
+				Mesh m = (trailObject.GetComponent(typeof(MeshFilter)) as MeshFilter).mesh;
 				
 				foreach(Point p in points)
 				{
 					
-					if(p.position.x > 2560)
-						p.position.x -= 2560;
+					if(p.position.x > DORDANOR_PlayerCamera.worldWidth)
+						p.position.x -= DORDANOR_PlayerCamera.worldWidth;
 					
 					if(p.position.x < 0)
-						p.position.x += 2560;
+						p.position.x += DORDANOR_PlayerCamera.worldWidth;
 					
 					if(camX <= 560 && p.position.x >= 2000)
-						p.position.x -= 2560;
+						p.position.x -= DORDANOR_PlayerCamera.worldWidth;
 					
 					if(camX >= 2000 && p.position.x <= 500)
-						p.position.x += 2560;
+						p.position.x += DORDANOR_PlayerCamera.worldWidth;
 
 				}
 				
@@ -248,8 +248,6 @@ public class TimeTrailRenderer : FigPumpObject {
 
 					float t = (Time.time - newp.timeCreated) / lifeTime;
 
-					Color blend = Color.white; 
-						
 					float s = newp.size;
 
 					// Strictly inside the scale-up time, so a zero time never divides zero by zero.
@@ -259,7 +257,6 @@ public class TimeTrailRenderer : FigPumpObject {
 					}
 					else if(Time.time - newp.timeCreated >= lifeBeforeFade)
 					{
-						Color c = new Color(1,1,1,0);
 						float f = (Time.time - newp.timeCreated - lifeBeforeFade) /  (lifeTime - lifeBeforeFade);
 						s *= 1 - f;
 					}
@@ -291,11 +288,7 @@ public class TimeTrailRenderer : FigPumpObject {
 					// so nothing is drawn.
 					if(i > 0 && points[i-1].lineBreak == false)
 					{
-						float segmentDist = 0;
-						
-						{
-							segmentDist = 1;
-						}
+						float segmentDist = 1;
 						
 						// Distance is set only once per point, so the texture does not slide along
 						// the trail.
