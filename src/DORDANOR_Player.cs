@@ -148,9 +148,6 @@ public class DORDANOR_Player : FigPumpObject
 	private float screenShakeMinSpeed = 8;
 	private float screenShakeMaxSpeed = 24;
 	
-	private static Dictionary<string, int> fr;
-	private static Dictionary<string, int> fs;
-	
 	private int headSizeAgainstTail = 5;
 	
 	private bool pileDriverBurst = false;
@@ -679,35 +676,35 @@ public class DORDANOR_Player : FigPumpObject
 			SoundManager.instance.PlaySFX("Worm - Fireball Spit");
 			for (int i=-1; i<=1; i++)
 			{
-				Transform ice = PoolManager.Pools["Spit"].Spawn(spitFireballPrefab.transform, new Vector3(headTipX, headTipY, 0), Quaternion.Euler(0, 0, direction + 15 * i));
-				DORDANOR_Projectile_Spit spit = ice.gameObject.GetComponent<DORDANOR_Projectile_Spit>();
+				Transform spitTransform = PoolManager.Pools["Spit"].Spawn(spitFireballPrefab.transform, new Vector3(headTipX, headTipY, 0), Quaternion.Euler(0, 0, direction + 15 * i));
+				DORDANOR_Projectile_Spit spit = spitTransform.gameObject.GetComponent<DORDANOR_Projectile_Spit>();
 				spit.speed = speed + spitSpeed;
 			}
 		}
 		else if (DORDANOR_DataManager.instance.spitFireball)
 		{
 			headShootHold = 5f;
-			Transform ice = PoolManager.Pools["Spit"].Spawn(spitFireballPrefab.transform, new Vector3(headTipX, headTipY, 0), 
+			Transform spitTransform = PoolManager.Pools["Spit"].Spawn(spitFireballPrefab.transform, new Vector3(headTipX, headTipY, 0), 
 				Quaternion.Euler(0, 0, direction));
-			DORDANOR_Projectile_Spit spit = ice.gameObject.GetComponent<DORDANOR_Projectile_Spit>();
+			DORDANOR_Projectile_Spit spit = spitTransform.gameObject.GetComponent<DORDANOR_Projectile_Spit>();
 			spit.speed = speed + spitSpeed;
 			SoundManager.instance.PlaySFX("Worm - Fireball Spit");
 		}
 		else if (DORDANOR_DataManager.instance.spitFire)
 		{
 			headShootHold = 5f;
-			Transform ice = PoolManager.Pools["Spit"].Spawn(spitFirePrefab.transform, new Vector3(headTipX, headTipY, 0), 
+			Transform spitTransform = PoolManager.Pools["Spit"].Spawn(spitFirePrefab.transform, new Vector3(headTipX, headTipY, 0), 
 				Quaternion.Euler(0, 0, direction));
-			DORDANOR_Projectile_Spit spit = ice.gameObject.GetComponent<DORDANOR_Projectile_Spit>();
+			DORDANOR_Projectile_Spit spit = spitTransform.gameObject.GetComponent<DORDANOR_Projectile_Spit>();
 			spit.speed = speed + spitSpeed;
 			SoundManager.instance.PlaySFX("Worm - Fire Spit");
 		}
 		else if (DORDANOR_DataManager.instance.spitAcid)
 		{
 			headShootHold = 5f;
-			Transform ice = PoolManager.Pools["Spit"].Spawn(spitAcidPrefab.transform, new Vector3(headTipX, headTipY, 0), 
+			Transform spitTransform = PoolManager.Pools["Spit"].Spawn(spitAcidPrefab.transform, new Vector3(headTipX, headTipY, 0), 
 				Quaternion.Euler(0, 0, direction));
-			DORDANOR_Projectile_Spit spit = ice.gameObject.GetComponent<DORDANOR_Projectile_Spit>();
+			DORDANOR_Projectile_Spit spit = spitTransform.gameObject.GetComponent<DORDANOR_Projectile_Spit>();
 			spit.speed = speed + spitSpeed;
 			SoundManager.instance.PlaySFX("Worm - Acid Spit");
 		}
@@ -749,19 +746,19 @@ public class DORDANOR_Player : FigPumpObject
 				float dist = Mathf.Sqrt(distX * distX + distY * distY);
 				if (dist <= empDist)
 				{
-					DORDANOR_ActorBase scrity = critterTrans.GetComponent<DORDANOR_ActorBase>();
+					DORDANOR_ActorBase actor = critterTrans.GetComponent<DORDANOR_ActorBase>();
 					
-					if (scrity != null)
+					if (actor != null)
 					{
-						scrity.tossFromPileDriver = true;
+						actor.tossFromPileDriver = true;
 						actorsHitByEMP += 1;
 					}
 					else
 					{
-						DORDANOR_WrapTransform scrity2 = critterTrans.GetComponent<DORDANOR_WrapTransform>();
-						if (scrity2 != null)
+						DORDANOR_WrapTransform wrap = critterTrans.GetComponent<DORDANOR_WrapTransform>();
+						if (wrap != null)
 						{
-							scrity2.OnEMPHit();
+							wrap.OnEMPHit();
 						}
 					}
 				}
@@ -776,10 +773,10 @@ public class DORDANOR_Player : FigPumpObject
 				float dist = Mathf.Sqrt(distX * distX + distY * distY);
 				if (dist <= empDist)
 				{
-					DORDANOR_WrapTransform scrity = bulletTrans.GetComponent<DORDANOR_WrapTransform>();
-					if (scrity != null)
+					DORDANOR_WrapTransform wrap = bulletTrans.GetComponent<DORDANOR_WrapTransform>();
+					if (wrap != null)
 					{
-						scrity.OnEMPHit();
+						wrap.OnEMPHit();
 					}
 				}
 			}
@@ -1192,19 +1189,19 @@ public class DORDANOR_Player : FigPumpObject
 		shiftX = 0;
 		
 		// Decrease pos to loop
-		if (posX > 2560)
+		if (posX > DORDANOR_PlayerCamera.worldWidth)
 		{
 			for (int i=0; i<HISTORYMAX; i++)
 			{
-				// The history and tail move by the same 2560 as the head.
-				history[i].xPos -= 2560;
+				// The history and tail move by the same world width as the head.
+				history[i].xPos -= DORDANOR_PlayerCamera.worldWidth;
 				if (i < lengthMax)
 				{
-					tailSegments[i].transform.position -= new Vector3(2560, 0, 0);
+					tailSegments[i].transform.position -= new Vector3(DORDANOR_PlayerCamera.worldWidth, 0, 0);
 				}
 			}
-			posX = posX - 2560;
-			shiftX = -2560;
+			posX = posX - DORDANOR_PlayerCamera.worldWidth;
+			shiftX = -DORDANOR_PlayerCamera.worldWidth;
 		}
 		// Incrase pos to loop
 		if (posX < 0)
@@ -1212,15 +1209,15 @@ public class DORDANOR_Player : FigPumpObject
 			
 			for (int i=0; i<HISTORYMAX; i++)
 			{
-				// Mirror case, by the same 2560.
-				history[i].xPos += 2560;
+				// Mirror case, by the same width.
+				history[i].xPos += DORDANOR_PlayerCamera.worldWidth;
 				if (i < lengthMax)
 				{
-					tailSegments[i].transform.position += new Vector3(2560, 0, 0);
+					tailSegments[i].transform.position += new Vector3(DORDANOR_PlayerCamera.worldWidth, 0, 0);
 				}
 			}
-			posX = posX + 2560;
-			shiftX = 2560;
+			posX = posX + DORDANOR_PlayerCamera.worldWidth;
+			shiftX = DORDANOR_PlayerCamera.worldWidth;
 		}
 		
 		// Heartbeat drain: every 45 scaled frames health drops by 4 unless invincible. The
@@ -1352,15 +1349,13 @@ public class DORDANOR_Player : FigPumpObject
 				int t = 0;
 				if (checkLeft)
 				{
-					t = -1;
 					t = ((UnityEngine.Random.value >= 0.8f) ? 1 : -1);
 				}
 				else
 				{
-					t = 1;
 					t = ((UnityEngine.Random.value >= 0.8f) ? -1 : 1);
 				}
-				float chop = Mathf.Max((float)(choppiness / 2), UnityEngine.Random.value * (float)choppiness);
+				float chop = Mathf.Max(choppiness / 2, UnityEngine.Random.value * choppiness);
 				chop *= t;
 				direction += chop;
 			}
@@ -1426,10 +1421,10 @@ public class DORDANOR_Player : FigPumpObject
 						float dist = Mathf.Sqrt(distX * distX + distY * distY);
 						if (dist <= 128)
 						{
-							DORDANOR_ActorBase scrity = critterTrans.GetComponent<DORDANOR_ActorBase>();
-							if (scrity != null)
+							DORDANOR_ActorBase actor = critterTrans.GetComponent<DORDANOR_ActorBase>();
+							if (actor != null)
 							{
-								scrity.tossFromPileDriver = true;
+								actor.tossFromPileDriver = true;
 							}
 						}
 					}
@@ -1511,26 +1506,21 @@ public class DORDANOR_Player : FigPumpObject
 			// Downward Force
 			if (direction >= 210 && direction <= 330)
 			{
-				float dfa = downwardForceAccel;
-				
-				downwardForce += dfa;
-				float dfm = downwardForceMax;
-				if (downwardForce > dfm)
+				downwardForce += downwardForceAccel;
+				if (downwardForce > downwardForceMax)
 				{
-					downwardForce = dfm;
+					downwardForce = downwardForceMax;
 				}
 				// Used with setting speed values
 				this.ySpeed -= downwardForce * sc;
 			}
 			
-			float g = -1f * gravity;
 			// Normal Gravity
-			this.ySpeed += g * sc;
+			this.ySpeed += -1f * gravity * sc;
 			
-			float tds = downwardTopSpeed;
-			if (this.ySpeed < (-1f * tds))
+			if (this.ySpeed < (-1f * downwardTopSpeed))
 			{
-				this.ySpeed = (-1f * tds);
+				this.ySpeed = (-1f * downwardTopSpeed);
 			}
 			
 			
@@ -1575,10 +1565,10 @@ public class DORDANOR_Player : FigPumpObject
 			// Upward headings are mirrored into the lower half so a single feather2 curve applies.
 			// Turning is strongest near horizontal and weakest straight up or down, with 0.1 added
 			// so it never reaches zero.
-			bool rr = false;
+			bool mirrored = false;
 			if (newDirX >= 0 && newDirX <= 180)
 			{
-				rr = true;
+				mirrored = true;
 				newDirX *= -1;
 			}
 			float feather2;
@@ -1592,7 +1582,7 @@ public class DORDANOR_Player : FigPumpObject
 					feather2 = 1;
 				}
 				
-				if (!rr && turnChange < 0)
+				if (!mirrored && turnChange < 0)
 				{
 					turnChange *= .35f;
 				}
@@ -1606,14 +1596,14 @@ public class DORDANOR_Player : FigPumpObject
 					feather2 = 1;
 				}
 				
-				if (!rr && turnChange > 0)
+				if (!mirrored && turnChange > 0)
 				{
 					turnChange *= .35f;
 				}
 			}
 			turnChange *= 1.3f;
 			
-			if (rr)
+			if (mirrored)
 			{
 				newDirX *= -1;
 			}
@@ -1830,9 +1820,9 @@ public class DORDANOR_Player : FigPumpObject
 		history[0].yPos = posY;
 		// Distance from the previous head position; the tail placement above sums these per-step
 		// lengths to measure arc length.
-		float histDist = posX - history[1].xPos;
-		float histDist2 = posY - history[1].yPos;
-		history[0].distance = Mathf.Sqrt(histDist * histDist + histDist2 * histDist2);
+		float histDistX = posX - history[1].xPos;
+		float histDistY = posY - history[1].yPos;
+		history[0].distance = Mathf.Sqrt(histDistX * histDistX + histDistY * histDistY);
 		
 		// Change actual transform
 		transform.position = new Vector3(posX, posY, transform.position.z);
@@ -1866,32 +1856,32 @@ public class DORDANOR_Player : FigPumpObject
 			// Target distance along the trail for segment i. Example at visualScale 1.5, lerper 0:
 			// segDist is 12, so segment 0 sits 9 units back and segment 1 sits 21.
 			double trueValue = (segDist) * i + segDist - (2 * visualScale);
-			int history3 = 0;
-			double histDist3 = 0;
-			double histDist4 = 0;
+			int historyIndex = 0;
+			double histDistTotal = 0;
+			double histDistLast = 0;
 			// Walks the head history summing step lengths until the running total brackets this
 			// segment's target arc distance; the bound of 599 keeps history[j] inside the
-			// 600-entry buffer. If the trail is shorter than the target, history3 stays 0 and the
-			// segment is left where it was.
+			// 600-entry buffer. If the trail is shorter than the target, historyIndex stays 0 and
+			// the segment is left where it was.
 			for (int j=1; j<599; j++)
 			{
-				histDist4 = histDist3;
-				histDist3 += history[j-1].distance;
-				if (trueValue >= histDist4 && trueValue < histDist3)
+				histDistLast = histDistTotal;
+				histDistTotal += history[j-1].distance;
+				if (trueValue >= histDistLast && trueValue < histDistTotal)
 				{
-					history3 = j;
+					historyIndex = j;
 					break;
 				}
 			}
-			if (history3 > 0)
+			if (historyIndex > 0)
 			{
-				// Interpolates between history entries history3-1 and history3 by how far the
-				// target falls into that step.
-				double excessDist = trueValue - histDist4;
-				double percentageOfDistInSegment = excessDist / history[history3-1].distance;
+				// Interpolates between history entries historyIndex-1 and historyIndex by how far
+				// the target falls into that step.
+				double excessDist = trueValue - histDistLast;
+				double percentageOfDistInSegment = excessDist / history[historyIndex-1].distance;
 				
-				float xPos = history[history3-1].xPos - (float)(percentageOfDistInSegment * (history[history3-1].xPos - history[history3].xPos));
-				float yPos = history[history3-1].yPos - (float)(percentageOfDistInSegment * (history[history3-1].yPos - history[history3].yPos));
+				float xPos = history[historyIndex-1].xPos - (float)(percentageOfDistInSegment * (history[historyIndex-1].xPos - history[historyIndex].xPos));
+				float yPos = history[historyIndex-1].yPos - (float)(percentageOfDistInSegment * (history[historyIndex-1].yPos - history[historyIndex].yPos));
 				// Z offset of i/lengthMax keeps later segments slightly behind earlier ones so
 				// draw order stays stable.
 				tailSegments[i].transform.position = new Vector3(xPos, yPos, tailSegments[0].transform.position.z + ((float)i / lengthMax));
