@@ -45,15 +45,15 @@ public class DORDANOR_BgObjectSpawner : MonoBehaviour
 		        float randY = Random.Range(min.y, max.y);
 		        // Each object is offset from the previous one's x, so objects spread out along x;
 		        // z comes from the first prefab.
-		        spawnPos = new Vector3( randX + lastX, randY, ((GameObject)spawnObject[0]).transform.position.z);
+		        spawnPos = new Vector3( randX + lastX, randY, spawnObject[0].transform.position.z);
 		    }
 		    else
 		    {
-                spawnPos = new Vector3(min.x + lastX, min.y, ((GameObject)spawnObject[0]).transform.position.z);
+                spawnPos = new Vector3(min.x + lastX, min.y, spawnObject[0].transform.position.z);
 		    }
 
-            // Positions past x 2560 restart at 0, so later objects wrap to the start of the strip.
-            if (spawnPos.x > 2560)
+            // Positions past the world's width restart at 0, so later objects wrap to the start of the strip.
+            if (spawnPos.x > DORDANOR_PlayerCamera.worldWidth)
             {
                 spawnPos.x = 0;
             }

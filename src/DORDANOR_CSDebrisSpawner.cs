@@ -42,7 +42,7 @@ public class DORDANOR_CSDebrisSpawner : MonoBehaviour
 			if( currentSpawnCount <= objSpawnCount )
 			{
 				int objIndex = Random.Range(0, objList.Length );
-				GameObject pfb = (GameObject)objList[objIndex];
+				GameObject pfb = objList[objIndex];
 				Vector3 position = new Vector3( Random.Range( myTransform.position.x-min.x, myTransform.position.x-max.x), Random.Range( myTransform.position.y-min.y, myTransform.position.y-max.y), pfb.transform.position.z);
 				GameObject newObj = (GameObject)Instantiate( pfb, position, Quaternion.identity);
 	            newObj.transform.parent = myTransform;

@@ -407,8 +407,8 @@ public class DORDANOR_WrapTransform : FigPumpObject {
 		float xChange = camX - lastCX;
 		
 		// Clamp the xchange so we dont see it flash
-		if (xChange >= 2000f) xChange -= 2560f;
-		if (xChange <= -2000f) xChange += 2560f;
+		if (xChange >= 2000f) xChange -= DORDANOR_PlayerCamera.worldWidth;
+		if (xChange <= -2000f) xChange += DORDANOR_PlayerCamera.worldWidth;
 		
 		// Parallax layers shift with the camera, scaled by parallaxDivider; the default of 1
 		// disables this.
@@ -432,23 +432,23 @@ public class DORDANOR_WrapTransform : FigPumpObject {
 		// Not Moving into a leveled screen, we are wrapping the entire time
 		
 		// Clamp the sprites X
-		while (transform.position.x > 2560)
-			transform.position -= new Vector3(2560, 0, 0);
+		while (transform.position.x > DORDANOR_PlayerCamera.worldWidth)
+			transform.position -= new Vector3(DORDANOR_PlayerCamera.worldWidth, 0, 0);
 		
 		while (transform.position.x < 0)
-			transform.position += new Vector3(2560, 0, 0);
+			transform.position += new Vector3(DORDANOR_PlayerCamera.worldWidth, 0, 0);
 			
 		// Wrap where the camera is going
 		if (camX <= 560)
 		{
 			if (transform.position.x >= 2000)
-				transform.position -= new Vector3(2560,0,0);
+				transform.position -= new Vector3(DORDANOR_PlayerCamera.worldWidth, 0, 0);
 		}
 		
 		if (camX >= 2000)
 		{
 			if (transform.position.x <= 500)
-				transform.position += new Vector3(2560,0,0);
+				transform.position += new Vector3(DORDANOR_PlayerCamera.worldWidth, 0, 0);
 		}
 	}
 	
