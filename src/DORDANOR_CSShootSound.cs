@@ -7,10 +7,10 @@ public class DORDANOR_CSShootSound : MonoBehaviour
 	
 	void Start()
 	{
-		sprite.RegisterFrameDelegate(new FigSprite.delegateAnimFrame( AnimFinished ));
+		sprite.RegisterFrameDelegate(new FigSprite.delegateAnimFrame( AnimFrame ));
 	}
 	
-	void AnimFinished(string inAnimSetName, string inAnimName, int inFrameNum)
+	void AnimFrame(string inAnimSetName, string inAnimName, int inFrameNum)
 	{
 		switch( inAnimName)
 		{

@@ -8,10 +8,10 @@ public class DORDANOR_CSTossCan : MonoBehaviour
 	
 	void Start()
 	{
-		sprite.RegisterFrameDelegate(new FigSprite.delegateAnimFrame( AnimFinished ));
+		sprite.RegisterFrameDelegate(new FigSprite.delegateAnimFrame( AnimFrame ));
 	}
 	
-	void AnimFinished(string inAnimSetName, string inAnimName, int inFrameNum)
+	void AnimFrame(string inAnimSetName, string inAnimName, int inFrameNum)
 	{
 		switch( inAnimName)
 		{
