@@ -57,7 +57,7 @@ public class DORDANOR_ActorBaseFSM : FigState
 
 	void OnTriggerEnter( Collider inCollider )
 	{
-		Debug.Log( inCollider.name + "(" + inCollider.tag + ") COLLIDE WITH " + base.gameObject.name + "(" + gameObject.tag + ")");
+		Debug.Log( inCollider.name + "(" + inCollider.tag + ") COLLIDE WITH " + gameObject.name + "(" + gameObject.tag + ")");
 		
 		// Duplicates are kept; the queries only test membership, so entering the same tag twice
 		// changes nothing.
@@ -66,8 +66,8 @@ public class DORDANOR_ActorBaseFSM : FigState
 	
     public override void Init()
     {
-		sprite = base.gameObject.GetComponent<FigSprite>();
-		wrapTrans = base.gameObject.GetComponent<DORDANOR_WrapTransform>();
+		sprite = gameObject.GetComponent<FigSprite>();
+		wrapTrans = gameObject.GetComponent<DORDANOR_WrapTransform>();
     }
 
     public override void PreFSMUpdate()

@@ -231,14 +231,7 @@ public class DORDANOR_GiantRobot : DORDANOR_ActorBase
     /// </summary>
     public bool AnimationFinished_Query()
     {
-        bool result = false;
-
-        if ( !animList.IsPlaying(GetVar("AnimationName").String() ))
-        {
-            result = true;
-        }
-
-        return result;
+        return !animList.IsPlaying(GetVar("AnimationName").String());
     }
     
 
@@ -263,15 +256,7 @@ public class DORDANOR_GiantRobot : DORDANOR_ActorBase
 
     public bool WeakPointCheck_Query()
     {
-
-        bool result = false;
-
-        if(weakpoints <= 0 )
-        {
-            result = true;
-        }
-
-        return result;
+        return weakpoints <= 0;
     }
     
 
@@ -283,14 +268,7 @@ public class DORDANOR_GiantRobot : DORDANOR_ActorBase
 
     public bool IsStage_Query()
     {
-        bool result = false;
-
-        if (Stage == GetVar("Stage").Int())
-        {
-            result = true;
-        }
-
-        return result;
+        return Stage == GetVar("Stage").Int();
     }
 
     public bool IsRetaliation_Query()
