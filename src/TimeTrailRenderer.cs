@@ -48,18 +48,7 @@ public class TimeTrailRenderer : FigPumpObject {
 		PumpRegister(UpdateType.Update, 5);
 		
 		lastPosition = transform.position;
-
-		// OnEnable has already made a trail object; this one replaces it.
-		Destroy(trailObject);
-		trailObject = new GameObject("Trail");
-		trailObject.transform.parent = trailGroup;
-		trailObject.transform.position = Vector3.zero;
-		trailObject.transform.rotation = Quaternion.identity;
-		trailObject.transform.localScale = Vector3.one;
-
-		trailObject.AddComponent(typeof(MeshFilter));
-		trailObject.AddComponent(typeof(MeshRenderer));
-		trailObject.renderer.material = material;
+		// The trail object is OnEnable's, which runs first.
 	}
 
 	void OnEnable()
