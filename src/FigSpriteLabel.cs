@@ -359,8 +359,7 @@ public class FigSpriteLabel : FigSpriteBase {
     public override void UpdateVertices(bool inResizeCollider = false) {
         totalWidth = 0;
 
-        // A style without a font uses the label's own, as Build allows.
-        FigSpriteFontAsset font = (cStyle == null || cStyle.cFont == null) ? cFont : cStyle.cFont;
+        FigSpriteFontAsset font = activeFont;
         float tracking = (cStyle == null) ? tracking_ : cStyle.tracking;
         bool usekerning = (cStyle == null) ? useKerning_ : cStyle.useKerning;
         bool useshadow = (cStyle == null) ? useShadow_ : cStyle.useShadow;
@@ -681,13 +680,18 @@ public class FigSpriteLabel : FigSpriteBase {
         UpdateColors();
     }
 
+    /// <summary>
+    /// The style's font, or the label's own when there is no style or the style has no font.
+    /// </summary>
+    FigSpriteFontAsset activeFont {
+        get { return (cStyle == null || cStyle.cFont == null) ? cFont : cStyle.cFont; }
+    }
+
     public void Build() {
         Awake();
         // Nothing is built unless a font is available, either the label's own or the style's.
-        if (cFont == null) { 
-            if (cStyle == null ||  cStyle.cFont == null) {
-                return;
-            }
+        if (activeFont == null) {
+            return;
         }
 
 		meshFilter = GetComponent<MeshFilter>();
@@ -696,7 +700,7 @@ public class FigSpriteLabel : FigSpriteBase {
 
         MeshRenderer mr = GetComponent<MeshRenderer>();
         // The material comes from the same font that UpdateVertices uses.
-        mr.sharedMaterial = (cStyle == null || cStyle.cFont == null) ? cFont.material : cStyle.cFont.material;
+        mr.sharedMaterial = activeFont.material;
         firstBuild = true;
     }
 }
