@@ -209,10 +209,10 @@ public class GameTests : TestBase
 		Restart(d => { d.level = 5; d.isDemoMode = false; });
 		Do("tap Menu_Mode", "tap Option_Adventure", "frames 3", "tap A", "tap A", "tap A", "tap A", "frames 5");
 		Assert.True(DORDANOR_Spawner.instance.cBossMode);
-		// The boss level's humans come within a leap of the worm, where the fight is (the world wraps at 2560).
+		// The boss level's humans come within a leap of the worm, where the fight is (the world wraps at its width).
 		Transform human = PoolManager.Pools["Critters"].spawned[0];
 		float dx = Mathf.Abs(human.position.x - Worm.posX);
-		Assert.InRange(Mathf.Min(dx, 2560 - dx), 85f, 115f);
+		Assert.InRange(Mathf.Min(dx, DORDANOR_PlayerCamera.worldWidth - dx), 85f, 115f);
 		DORDANOR_GiantRobot robot = (DORDANOR_GiantRobot)Object.FindObjectOfType(typeof(DORDANOR_GiantRobot));
 		Do("frames 125");
 		Assert.True(DORDANOR_HUDManager.instance.inCutscene);
